@@ -1,0 +1,93 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class InventoryControl{
+
+    private List<InventoryItem> InventoryItems = new List<InventoryItem>();
+
+    public InventoryControl()
+    {
+    }
+
+    public void LoadItems()
+    {
+        Hashtable weapons = BinarySaver.Load(GlobalSettings.File_Weapons) as Hashtable;
+        if (weapons == null)
+        {
+            Debug.Log("No weapons file Found");
+            return;
+        }
+
+        var values = weapons.Values;
+        foreach (WeaponSaver itemSave in values)
+        {
+            Weapon tempItem = (Weapon)itemSave;
+            InventoryItems.Add(tempItem);
+        }
+        weapons.Clear();
+
+        Hashtable armors = BinarySaver.Load(GlobalSettings.File_Armor) as Hashtable;
+        if (armors == null)
+        {
+            Debug.Log("No armor file Found");
+            return;
+        }
+
+        values = armors.Values;
+        foreach (ArmorSaver itemSave in values)
+        {
+            Armor tempItem = (Armor)itemSave;
+            InventoryItems.Add(tempItem);
+        }
+        armors.Clear();
+
+        Hashtable potions = BinarySaver.Load(GlobalSettings.File_Potions) as Hashtable;
+        if (potions == null)
+        {
+            Debug.Log("No potion file Found");
+            return;
+        }
+
+        values = potions.Values;
+        foreach (PotionSaver itemSave in values)
+        {
+            Potion tempItem = (Potion)itemSave;
+            InventoryItems.Add(tempItem);
+        }
+    }
+	
+	public InventoryItem FindItem(string itemName)
+	{
+		InventoryItem tmp = InventoryItems.Find(
+            delegate(InventoryItem item)
+            {
+                if (item.name == itemName)
+                {
+                    return true;
+                }
+                return false;
+            }
+        );
+        if (tmp != null)
+        {
+            if(tmp is Weapon)
+            {
+                Weapon tempItem = new Weapon((Weapon)tmp);
+                return tempItem;
+            }
+            else if (tmp is Armor)
+            {
+                Armor tempItem = new Armor((Armor)tmp);
+                return tempItem;
+            }
+            else if (tmp is Potion)
+            {
+                Potion tempItem = new Potion((Potion)tmp);
+                return tempItem;
+            }
+        }
+
+        return tmp;
+	}
+}
