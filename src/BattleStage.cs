@@ -116,7 +116,7 @@ public class BattleStage : Mz_BaseScene {
 		// Only these four ratios adjust the view; others keep the scene's own camera and
 		// background. Wider screens get a larger offset and stretch, e.g. 16:9 moves the camera to
 		// x 4.4 and scales the background 1.35.
-		if( Main.IsApproximately( Main.GetCurrentRatio, 16f/9f))
+		if( Mz_CameraHelper.IsApproximately( Mz_CameraHelper.GetCurrentRatio, 16f/9f))
 		{
 			Camera.main.transform.position = new Vector3( 4.4f, -1f, -100f);
 			
@@ -125,7 +125,7 @@ public class BattleStage : Mz_BaseScene {
 			
 			return;
 		}
-		else if( Main.IsApproximately( Main.GetCurrentRatio, 8f/5f))
+		else if( Mz_CameraHelper.IsApproximately( Mz_CameraHelper.GetCurrentRatio, 8f/5f))
 		{
 			Camera.main.transform.position = new Vector3( 2.6f, -1f, -100f);
 			
@@ -134,7 +134,7 @@ public class BattleStage : Mz_BaseScene {
 			
 			return;
 		}
-		else if( Main.IsApproximately( Main.GetCurrentRatio, 3f/2f))
+		else if( Mz_CameraHelper.IsApproximately( Mz_CameraHelper.GetCurrentRatio, 3f/2f))
 		{
 			Camera.main.transform.position = new Vector3( 1.65f, -1f, -100f);
 			
@@ -143,7 +143,7 @@ public class BattleStage : Mz_BaseScene {
 			
 			return;
 		}
-		else if( Main.IsApproximately( Main.GetCurrentRatio, 5f/3f))
+		else if( Mz_CameraHelper.IsApproximately( Mz_CameraHelper.GetCurrentRatio, 5f/3f))
 		{
 			Camera.main.transform.position = new Vector3( 3.32f, -1f, -100f);
 			

@@ -37,7 +37,7 @@ public class HeroBeh : Base_CharacterBeh {
 #region flip
 	internal bool flip=false;
 	public enum FlipState{
-		isleft,isRight
+		isLeft,isRight
 	}
 	public FlipState flipState{
 		get;
@@ -164,7 +164,7 @@ public class HeroBeh : Base_CharacterBeh {
 			}
 			else {
 				flip = false;
-				flipState = FlipState.isleft;
+				flipState = FlipState.isLeft;
 			}
             
 		}
@@ -210,7 +210,7 @@ public class HeroBeh : Base_CharacterBeh {
 								}
 								else {
 									flip = false;
-									flipState = FlipState.isleft;
+									flipState = FlipState.isLeft;
 								}
 								distanceToTarget = Vector2.Distance(transform.position, targetPos);
 								animState = AnimationState.walk;
@@ -249,7 +249,7 @@ public class HeroBeh : Base_CharacterBeh {
 							}
 							else {
 								flip = false;
-								flipState = FlipState.isleft;
+								flipState = FlipState.isLeft;
 							}
 							distanceToTarget = Vector2.Distance(transform.position, targetPos);
 							animState = AnimationState.walk;

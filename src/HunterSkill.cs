@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Holoville.HOTween;
+using Holoville.HOTween.Plugins;
 
 /// <summary>
 /// Hunter hero skills. Skill 1 charges for one second, then fires an arrow along the hero's row.

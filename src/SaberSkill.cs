@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Holoville.HOTween;
+using Holoville.HOTween.Plugins;
 
 /// <summary>
 /// Saber hero skills. Skill 1 dashes along the row and damages it from the starting point onward.

@@ -137,3 +137,93 @@ public static class BinarySaver
         }
     }
 }
+
+/// <summary>
+/// The saved game, kept in PlayerPrefs under the field names. A text never saved reads string.Empty.
+/// </summary>
+public class SaveManager
+{
+	public class TeamData
+	{
+		public string selectedHeroes, unSelectHeroes, selectedHelperList, unlockedHelperCard_List, allHeroesDataDict, allhelperDataDict;
+	}
+	public class PurchasedInfo
+	{
+		public string purchasedCardSlots;
+	}
+
+	const string LOADED_KEY = "SaveManager";
+	static SaveManager instance;
+	/// <summary>The save is read again when PlayerPrefs were wiped (MainMenu's reset).</summary>
+	public static SaveManager GetInstance
+	{
+		get
+		{
+			if (instance == null || !PlayerPrefs.HasKey(LOADED_KEY))
+				InitSingleton();
+			return instance;
+		}
+	}
+
+	public int gold, remainEXP, currentLevel, monsterKills;
+	public string itemDataDict, eventdata;
+	public TeamData teamData = new TeamData();
+	public PurchasedInfo purchasedInfo = new PurchasedInfo();
+
+	public static void InitSingleton()
+	{
+		instance = new SaveManager();
+		instance.Load();
+		PlayerPrefs.SetInt(LOADED_KEY, 1);
+	}
+
+	void Load()
+	{
+		gold = PlayerPrefs.GetInt("gold", 0);
+		remainEXP = PlayerPrefs.GetInt("remainEXP", 0);
+		currentLevel = PlayerPrefs.GetInt("currentLevel", 0);
+		monsterKills = PlayerPrefs.GetInt("monsterKills", 0);
+		itemDataDict = PlayerPrefs.GetString("itemDataDict", string.Empty);
+		eventdata = PlayerPrefs.GetString("eventdata", string.Empty);
+		purchasedInfo.purchasedCardSlots = PlayerPrefs.GetString("purchasedCardSlots", string.Empty);
+		foreach (System.Reflection.FieldInfo field in typeof(TeamData).GetFields())
+			field.SetValue(teamData, PlayerPrefs.GetString(field.Name, string.Empty));
+	}
+
+	public void Save()
+	{
+		PlayerPrefs.SetInt("remainEXP", remainEXP);
+		PlayerPrefs.SetInt("currentLevel", currentLevel);
+		PlayerPrefs.SetInt("monsterKills", monsterKills);
+		PlayerPrefs.SetString("purchasedCardSlots", purchasedInfo.purchasedCardSlots);
+		PlayerPrefs.SetString("eventdata", eventdata);
+		SaveTeamData();
+		SaveTrade();
+	}
+
+	public void SaveTeamData()
+	{
+		foreach (System.Reflection.FieldInfo field in typeof(TeamData).GetFields())
+			PlayerPrefs.SetString(field.Name, (string)field.GetValue(teamData));
+		PlayerPrefs.Save();
+	}
+
+	public void SaveEVENTDATA()
+	{
+		PlayerPrefs.SetString("eventdata", eventdata);
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>Gold and items.</summary>
+	public void SaveTrade()
+	{
+		PlayerPrefs.SetInt("gold", gold);
+		SaveItem();
+	}
+
+	public void SaveItem()
+	{
+		PlayerPrefs.SetString("itemDataDict", itemDataDict);
+		PlayerPrefs.Save();
+	}
+}

@@ -29,7 +29,7 @@ public class SelectHelperStage : Mz_BaseScene {
 	
 	Vector3  oriCardPos;
 	
-	Dictionary< string, CardBeh2 >  cardBeh_Dict = new  Dictionary< string, CardBeh2 >();
+	Dictionary< string, CardBeh >  cardBeh_Dict = new  Dictionary< string, CardBeh >();
 	
 	Dictionary< string, Mz_GuiButtonBeh >  unlock_BT_Dict = new  Dictionary< string, Mz_GuiButtonBeh >();
 	Dictionary< string, tk2dTextMesh >  unlockBTTextmesh_Dict = new  Dictionary< string, tk2dTextMesh> ();
@@ -136,7 +136,7 @@ public class SelectHelperStage : Mz_BaseScene {
 			Transform unlockBTTextmeshT = unlockButtonT.Find("TextMesh1");
 			Transform lv_label_T = cardT.Find("Level_TextMesh");
 			
-			CardBeh2  cardBeh = cardT.GetComponent < CardBeh2 >();
+			CardBeh  cardBeh = cardT.GetComponent < CardBeh >();
 			cardBeh.SetActiveStatus(false);
 			cardBeh_Dict.Add(item, cardBeh);
 			

@@ -355,7 +355,7 @@ public class UpgradeStatGUI : MonoBehaviour {
 	
 	private void SyncronizeHeroCardStat() {
 		
-		HeroBehavior[] heroBeh = HeroesManager.Get_Instance.list_heroBeh;
+		List<HeroBeh> heroBeh = HeroesManager.Get_Instance.list_heroBeh;
 		
 		// A dead hero shows dashes, and its cost is zeroed so it cannot be upgraded.
 		if(heroBeh[currentHeroCardID].characterStatus != Base_CharacterBeh.CharacterState.Dead) {

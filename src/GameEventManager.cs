@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using JsonFx.Json;
+using UnityEngine;
+
+/// <summary>
+/// Event Mode: fetches the current events from the game server and lists them in the events window of the world map.
+/// </summary>
+public class GameEventManager : MonoBehaviour
+{
+	static GameEventManager instance;
+	public static GameEventManager GetInstance { get { if (instance == null) InitSingleton(); return instance; } }
+
+	public GameObject eventsWindow_anchor;
+	public Mz_GuiButtonBeh eventsWindow_button;
+	public Mz_GuiButtonBeh closeEventsWindow_button;
+
+	public static void InitSingleton()
+	{
+		instance = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameEventManager>();
+	}
+
+	void OnDestroy()
+	{
+		instance = null;
+	}
+
+	void Start()
+	{
+		eventsWindow_button.clickEvent += (sender, e) => SetActiveEventsWindow(true);
+		closeEventsWindow_button.clickEvent += (sender, e) => SetActiveEventsWindow(false);
+	}
+
+	void SetActiveEventsWindow(bool active)
+	{
+		eventsWindow_anchor.SetActive(active);
+		WorldMapStage.GetInstance.coverDarkPlane.SetActive(active);
+	}
+
+	public void ConnectingGameService()
+	{
+		if (!GameService.GetInstance.isConnected)
+			return;
+
+		List<string> events = ParseManager.GetInstance.GetCurrentEvents();
+		SaveManager.GetInstance.eventdata = JsonWriter.Serialize(events);
+		SaveManager.GetInstance.SaveEVENTDATA();
+
+		for (int i = 0; i < events.Count; i++)
+		{
+			Mz_GuiButtonBeh button = SceneKit.Button(events[i], eventsWindow_anchor.transform, 0, 4f - i * 2.5f, -0.5f, 8f, 2f);
+			SceneKit.Text("Label", button.transform, events[i], 0, 0, -0.1f);
+			button.clickEvent += Handle_eventButton_click;
+		}
+	}
+
+	void Handle_eventButton_click(object sender, EventArgs e)
+	{
+		BattleNames.SelectedBattleMode = "EventMode";
+		WorldMapStage.GetInstance.PrepareForJoinBattle(((Mz_GuiButtonBeh)sender).name);
+	}
+
+	public void UpdateLatePlayEventDate(string eventName)
+	{
+		PlayerPrefs.SetString("LatePlayEventDate_" + eventName, DateTimeManager.GetInstance.TodayText);
+		PlayerPrefs.Save();
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a character's skill driver (HeroSkillManager, BossSkillManager).
+/// </summary>
+public interface ISkillEffectManager
+{
+}
