@@ -28,7 +28,7 @@ public class GUIManager : MonoBehaviour {
 	internal Dictionary<string, int> dict_unitNamePairID = new Dictionary<string, int>();
 
 	public int startSouls = 100;
-	/// <summary>Eight card slots; the shovel goes under slot 8.</summary>
+	/// <summary>Card slots 0 to 7; the shovel goes under slot 8.</summary>
 	public Transform[] supportCard_transform;
 	public tk2dTextMesh soul_textmesh;
 	public tk2dTextMesh exp_textmesh;
@@ -138,12 +138,6 @@ public class GUIManager : MonoBehaviour {
 		window.SetActive(true);
 	}
 
-	private void CloseWindow(GameObject window) {
-		window.SetActive(false);
-		currentState = GUI_state.normal;
-		BattleStage.GetInstance.SetActiveGameState(true);
-	}
-
 	public void SetActivePauseGameWindow() {
 		OpenWindow(GUI_state.pause, pauseWindow);
 	}
@@ -180,7 +174,8 @@ public class GUIManager : MonoBehaviour {
 	}
 
 	private void Button_clickEvent(object sender, EventArgs e) {
-		switch(((Mz_GuiButtonBeh)sender).name) {
+		string buttonName = ((Mz_GuiButtonBeh)sender).name;
+		switch(buttonName) {
 		case "pause_button":
 			SetActivePauseGameWindow();
 			break;
@@ -191,15 +186,16 @@ public class GUIManager : MonoBehaviour {
 			OpenWindow(GUI_state.inventory, inventoryGUI.gameObject);
 			break;
 		case "resume_button":
-			CloseWindow(pauseWindow);
+			pauseWindow.SetActive(false);
+			currentState = GUI_state.normal;
+			BattleStage.GetInstance.SetActiveGameState(true);
 			break;
 		case "shovelYes_button":
-			ShovelCard.Get_instance.OnDestroyUnit_event();
-			shovelWindow.SetActive(false);
-			currentState = GUI_state.normal;
-			break;
 		case "shovelNo_button":
-			ShovelCard.Get_instance.RemoveDestroyUnitEvent();
+			if(buttonName == "shovelYes_button")
+				ShovelCard.Get_instance.OnDestroyUnit_event();
+			else
+				ShovelCard.Get_instance.RemoveDestroyUnitEvent();
 			shovelWindow.SetActive(false);
 			currentState = GUI_state.normal;
 			break;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using JsonFx.Json;
 using UnityEngine;
@@ -48,16 +47,14 @@ public class GameEventManager : MonoBehaviour
 
 		for (int i = 0; i < events.Count; i++)
 		{
-			Mz_GuiButtonBeh button = SceneKit.Button(events[i], eventsWindow_anchor.transform, 0, 4f - i * 2.5f, -0.5f, 8f, 2f);
-			SceneKit.Text("Label", button.transform, events[i], 0, 0, -0.1f);
-			button.clickEvent += Handle_eventButton_click;
+			string eventName = events[i];
+			Mz_GuiButtonBeh button = SceneKit.Button(eventName.Replace(' ', '_'), eventsWindow_anchor.transform, 0, 4f - i * 2.5f, -0.5f, 8f, 2f);
+			SceneKit.Text("Label", button.transform, eventName, 0, 0, -0.1f);
+			button.clickEvent += (sender, e) => {
+				BattleNames.SelectedBattleMode = "EventMode";
+				WorldMapStage.GetInstance.PrepareForJoinBattle(eventName);
+			};
 		}
-	}
-
-	void Handle_eventButton_click(object sender, EventArgs e)
-	{
-		BattleNames.SelectedBattleMode = "EventMode";
-		WorldMapStage.GetInstance.PrepareForJoinBattle(((Mz_GuiButtonBeh)sender).name);
 	}
 
 	public void UpdateLatePlayEventDate(string eventName)

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A tappable button: raises clickEvent and passes its name to the scene's OnInput.
+/// A tappable button: raises clickEvent, or, with no handler, passes its name to the scene's OnInput.
 /// </summary>
 public class Mz_GuiButtonBeh : MonoBehaviour
 {
@@ -15,7 +15,10 @@ public class Mz_GuiButtonBeh : MonoBehaviour
 		if (!_isEnable)
 			return;
 		if (clickEvent != null)
+		{
 			clickEvent(this, EventArgs.Empty);
+			return;
+		}
 		GameObject controller = GameObject.FindGameObjectWithTag("GameController");
 		Mz_BaseScene scene = controller != null ? controller.GetComponent<Mz_BaseScene>() : null;
 		if (scene != null)

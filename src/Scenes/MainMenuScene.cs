@@ -13,6 +13,7 @@ public static class MainMenuScene
 		menu.background_clip = EmptyClip("MainMenu");
 		menu.background_transform = SceneKit.Sprite("background", null, 0, 0, 10).transform;
 		menu.planeCover = SceneKit.Sprite("planeCover", null, 0, 0, -1).gameObject;
+		menu.planeCover.SetActive(false);
 
 		GameObject gui = menu.GUI_anchor = SceneKit.Obj("GUI_anchor", (Transform)null);
 		SceneKit.Text("title", gui.transform, "Heroes Defender", 0, 5);
@@ -48,7 +49,7 @@ public static class MainMenuScene
 
 		menu.creditGroup_anchor = Window("creditGroup_anchor", null, 0);
 		menu.credit_transform = SceneKit.Obj("credit", menu.creditGroup_anchor, 0, 0, 0).transform;
-		SceneKit.Text("credit_line1", menu.credit_transform, "Heroes Defender", 0, 0, -0.5f);
+		SceneKit.Text("credit_line1", menu.credit_transform, "Credits", 0, 0, -0.5f);
 		SceneKit.Text("credit_line2", menu.credit_transform, "Thanks for playing", 0, -2, -0.5f);
 		menu.closeCreditUI_button = SceneKit.Button("closeCreditUI_button", menu.creditGroup_anchor.transform, 15, 8, -1);
 
@@ -57,6 +58,7 @@ public static class MainMenuScene
 		SceneKit.Text("leave_text", leave.transform, "Leave the game?", 0, 3, -0.5f);
 		menu.confirmYesBT = SceneKit.Button("confirmYesBT", leave.transform, -3, 0, -0.5f, 4, 2);
 		menu.confirmNoBT = SceneKit.Button("confirmNoBT", leave.transform, 3, 0, -0.5f, 4, 2);
+		leave.SetActive(false);
 	}
 
 	/// <summary>An inactive panel at local (0, 0, -4).</summary>
