@@ -53,9 +53,13 @@ public class Base_CharacterBeh : MonoBehaviour
 		CreateCenterOfMass();
 	}
 
+	private bool IsDead {
+		get { return animState == AnimationState.dead || characterStatus == CharacterState.Dead; }
+	}
+
 	protected virtual void Update()
 	{
-		if (animState == AnimationState.dead)
+		if (IsDead)
 			return;
 		if (stat.hp <= 0) {
 			Die();
@@ -139,12 +143,11 @@ public class Base_CharacterBeh : MonoBehaviour
 
 	private void TakeDamage(float damage)
 	{
-		if (animState == AnimationState.dead)
+		if (IsDead)
 			return;
+		// Death waits for Update, so callers may hit a whole list in one loop.
 		stat.hp -= damage / (1f + DEFENSE_FACTOR * stat.defense);
 		calProcessBar();
-		if (stat.hp <= 0)
-			Die();
 	}
 
 	/// <summary>
@@ -154,11 +157,9 @@ public class Base_CharacterBeh : MonoBehaviour
 	/// </summary>
 	internal void BridgeEffect(CharacterEffectState state, float damage, int level, float seconds)
 	{
-		if (animState == AnimationState.dead)
-			return;
 		if (damage > 0)
 			TakeDamage(damage);
-		if (animState == AnimationState.dead)
+		if (IsDead)
 			return;
 		if (state == CharacterEffectState.rebound)
 			_T.Translate(Vector3.right * (1f + level * 0.5f), Space.World);
@@ -175,11 +176,13 @@ public class Base_CharacterBeh : MonoBehaviour
 			iTween.Stop(gameObject);
 		} else if (state == CharacterEffectState.slow)
 			stat.walkSpeed = walkSpeed * 0.5f;
-		yield return new WaitForSeconds(seconds);
+		// A held character killed meanwhile is let go at once, so that its Update lets it die.
+		for (float time = 0; time < seconds && (stat.hp > 0 || !hold); time += Time.deltaTime)
+			yield return null;
 		if (state == CharacterEffectState.slow)
 			stat.walkSpeed = walkSpeed;
 		// A paused battle (WaveController disabled) keeps the character paused.
-		if (hold && animState != AnimationState.dead)
+		if (hold && !IsDead)
 			enabled = WaveController.GetInstance == null || WaveController.GetInstance.enabled;
 		if (currentEffectStatus == state)
 			currentEffectStatus = CharacterEffectState.none;
@@ -189,7 +192,6 @@ public class Base_CharacterBeh : MonoBehaviour
 	internal void UnTrap()
 	{
 		stat.hp = 0;
-		Die();
 	}
 
 	internal virtual void LevelUP()
@@ -198,7 +200,7 @@ public class Base_CharacterBeh : MonoBehaviour
 
 	private void Die()
 	{
-		if (animState == AnimationState.dead)
+		if (IsDead)
 			return;
 		stat.hp = 0;
 		animState = AnimationState.dead;
