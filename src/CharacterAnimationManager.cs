@@ -50,6 +50,8 @@ public class CharacterAnimationManager : MonoBehaviour
 	/// <summary>speed scales the Spine playback (a speed of 2 plays twice as fast).</summary>
 	public void PlayAnimationByName(List_animations anim, bool loop, float speed)
 	{
+		// A caller may replay as soon as it sees the last animation complete: report it first.
+		CheckComplete();
 		currentAnimation = anim.ToString();
 		_isWaitingComplete = !loop;
 		if (animatedSprite) {
@@ -68,6 +70,11 @@ public class CharacterAnimationManager : MonoBehaviour
 	}
 
 	private void Update()
+	{
+		CheckComplete();
+	}
+
+	private void CheckComplete()
 	{
 		if (!_isWaitingComplete)
 			return;

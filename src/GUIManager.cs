@@ -158,8 +158,6 @@ public class GUIManager : MonoBehaviour {
 	/// battle's EXP is saved.
 	/// </summary>
 	internal void Handle_battleWon() {
-		if(currentState == GUI_state.end)
-			return;
 		if(BattleNames.SelectedBattleMode != "EventMode")
 			SaveManager.GetInstance.currentLevel++;
 		SaveManager.GetInstance.remainEXP += exp_score;

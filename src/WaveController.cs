@@ -5,8 +5,9 @@ using UnityEngine;
 /// <summary>
 /// Runs the waves of a battle. Wave w belongs to level (w - 1) / 10 and is wave (w - 1) % 10 of
 /// it; a level has WAVES_PER_LEVEL waves. A wave spawns, after its WaveBeh's InitDelay, 1 + index
-/// + level / 2 (at most 5) attackers on each of the 5 rows, of the first 3 + level patterns; the
-/// last wave of the level (every wave in Event Mode) brings a boss on the middle row. The next
+/// + level / 2 (at most 5) attackers on each of the 5 rows, of the first 3 + level patterns; from
+/// level 1 on the last wave of the level (every wave in Event Mode) brings a boss on the middle
+/// row. The next
 /// wave starts when every attacker and boss of the wave is dead; after the last one the battle is
 /// won.
 /// </summary>
@@ -91,16 +92,16 @@ public class WaveController : MonoBehaviour
 		for (int i = 0; i < 5; i++)
 			for (int j = 0; j < columns; j++)
 				currentWaveBeh.StartCoroutine(currentWaveBeh.CreateMonster(1 + (i + j + index) % patterns, i, j));
-		if (_isBossEveryWave || wave == lastWave)
+		if (_isBossEveryWave || (wave == lastWave && level > 0))
 			StartCoroutine(CreateBoss(level, currentWaveBeh.InitDelay));
 	}
 
-	/// <summary>Boss level + 1; the big boss every fifth level, else the three bosses in turn.</summary>
+	/// <summary>Boss level = level (at least 1); the big boss every fifth level, else the three in turn.</summary>
 	private IEnumerator CreateBoss(int level, float delay)
 	{
 		yield return new WaitForSeconds(delay);
 		int bossIndex = (level % 5 == 4) ? 3 : level % 3;
-		BossStatConfig.BossLV = level + 1;
+		BossStatConfig.BossLV = Mathf.Max(1, level);
 		GameObject clone = Instantiate(Resources.Load(PathManager.PATH_BOSSES[bossIndex], typeof(GameObject))) as GameObject;
 		clone.name = "Boss";
 		clone.tag = "Boss";

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>The world map's manual book.</summary>
 public static class ManualUI
 {
-	/// <summary>Returns manualUI_anchor ("ManualUI_anchor", with ManualManager): inactive, waiting above the view at (0, 25, -25) until manual_button opens it.</summary>
+	/// <summary>Returns manualUI_anchor ("ManualUI_anchor", with ManualManager): active, so that ManualManager loads the saved levels at once, waiting above the view at (0, 25, -25) until manual_button opens it.</summary>
 	public static GameObject Build(Transform parent)
 	{
 		GameObject anchor = SceneKit.Obj("ManualUI_anchor", parent);
@@ -55,10 +55,6 @@ public static class ManualUI
 		m.closeLevelUpWindowButton = SceneKit.Button("closeLevelUpWindowButton", w, 8, 6);
 		m.levelUpWindow.SetActive(false);
 
-		// Find works on active objects only, so the singleton is taken before the anchor is hidden
-		// (WorldMapStage.Awake's InitSingleton then keeps it).
-		ManualManager.InitSingleton();
-		anchor.SetActive(false);
 		return anchor;
 	}
 }

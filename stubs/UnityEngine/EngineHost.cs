@@ -347,8 +347,14 @@ namespace UnityEngine
 		// ---- mouse and keys ----
 		static GameObject FindTarget(string name)
 		{
-			var all = Live().Where(g => g.activeInHierarchy && PathMatch(g.transform, name)).ToArray();
+			// A player presses what is on the screen: a match in view is preferred to one out of it.
+			var all = Live().Where(g => g.activeInHierarchy && PathMatch(g.transform, name))
+				.OrderBy(g => OnScreen(ScreenPointOf(g)) ? 0 : 1).ToArray();
 			return all.FirstOrDefault(g => g.collider != null && g.collider.enabled) ?? all.FirstOrDefault();
+		}
+		static bool OnScreen(Vector3 p)
+		{
+			return p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height;
 		}
 		static Vector3 ScreenPointOf(GameObject g)
 		{
