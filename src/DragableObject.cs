@@ -7,7 +7,7 @@ public class DragableObject : MonoBehaviour {
 
 	public tk2dSprite sprite;
 
-	protected bool _canDragaable;
+	protected bool _canDragaable = true;
 	protected bool _isDraggable;
 	protected bool _isDropObject;
 
