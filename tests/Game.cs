@@ -23,6 +23,22 @@ public static class Game
 		EngineHost.RunFrames(3);
 	}
 
+	/// <summary>From the menu through the map's challenge into the battle, with a saved team.</summary>
+	public static void StartBattle(int level = 0, string heroes = "[\"Hunter\",\"Witch\",\"Paladin\"]",
+		string helpers = "[\"Swordman\",\"Bowman\",\"PunjiTraps\",\"Mud\"]")
+	{
+		Start();
+		SaveManager.GetInstance.currentLevel = level;
+		SaveManager.GetInstance.teamData.selectedHeroes = heroes;
+		SaveManager.GetInstance.teamData.selectedHelperList = helpers;
+		SaveManager.GetInstance.teamData.unlockedHelperCard_List = helpers;
+		SaveManager.GetInstance.Save();
+		Tap("play_button");
+		Tap("sanctuary_island");
+		Tap("EnterButton");
+		EngineHost.Wait(0.5f);
+	}
+
 	public static void Tap(string name)
 	{
 		Assert.Null(EngineHost.Tap(name));
