@@ -127,6 +127,6 @@ public static class BattlePrefabs
 	{
 		foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			if (field.FieldType == typeof(AudioClip))
-				field.SetValue(component, MainMenuScene.EmptyClip(field.Name));
+				field.SetValue(component, SceneKit.EmptyClip(field.Name));
 	}
 }

@@ -12,7 +12,7 @@ public static class BattleStageScene
 		Camera camera = SceneKit.MainCamera(4.4f, -1f, 10f);
 		BattleStage stage = SceneKit.Controller<BattleStage>();
 		GameObject controller = stage.gameObject;
-		stage.background_clip = MainMenuScene.EmptyClip("BattleStage");
+		stage.background_clip = SceneKit.EmptyClip("BattleStage");
 		stage.backgroundT = SceneKit.Sprite("background", null, 0, 0, 10).transform;
 		controller.AddComponent<UnitManager>();
 		controller.AddComponent<WaveController>();

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -69,5 +70,23 @@ public static class SceneKit
 		obj.tag = "GameController";
 		obj.AddComponent<AudioSource>();
 		return obj.AddComponent<T>();
+	}
+
+	/// <summary>An inactive panel at local (0, 0, -4).</summary>
+	internal static GameObject Window(string name, Transform parent, float y)
+	{
+		GameObject window = Obj(name, parent, 0, y, -4);
+		window.SetActive(false);
+		return window;
+	}
+
+	internal static void SetField(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
+	internal static AudioClip EmptyClip(string name)
+	{
+		return AudioClip.Create(name, 1, 1, 44100, false, false);
 	}
 }

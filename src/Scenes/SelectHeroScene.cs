@@ -9,7 +9,7 @@ public static class SelectHeroScene
 	{
 		SceneKit.MainCamera();
 		SelectHeroesStage stage = SceneKit.Controller<SelectHeroesStage>();
-		stage.background_clip = MainMenuScene.EmptyClip("SelectHero");
+		stage.background_clip = SceneKit.EmptyClip("SelectHero");
 		// Anchor 0 is the front of the carousel, straight above the box; 1 and 2 lie to its right, 3 and 4 to its left.
 		float[] anchorX = { 0, 6, 12, -12, -6 };
 		Transform cards = SceneKit.Obj("cards", (Transform)null, 0, 3).transform;
@@ -32,7 +32,7 @@ public static class SelectHeroScene
 		SceneKit.Box(sprite.gameObject, width, height);
 		CardBeh card = sprite.gameObject.AddComponent<CardBeh>();
 		card.sprite = sprite;
-		MainMenuScene.SetField(card, "_allowCardRollbackToOldPos", true);
+		SceneKit.SetField(card, "_allowCardRollbackToOldPos", true);
 		// Left uncommitted, so the level that the stage writes shows even where it does not commit it.
 		SceneKit.Obj("Level_TextMesh", sprite.transform, 0, 0.5f - height / 2, -0.1f).AddComponent<tk2dTextMesh>();
 		return card;

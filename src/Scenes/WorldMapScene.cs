@@ -10,7 +10,7 @@ public static class WorldMapScene
 		SceneKit.MainCamera();
 		GameObject clip = SceneKit.Obj("ClipingCamera", (Transform)null, 0, 0, -100);
 		WorldMapStage map = SceneKit.Controller<WorldMapStage>();
-		map.background_clip = MainMenuScene.EmptyClip("WorldMap");
+		map.background_clip = SceneKit.EmptyClip("WorldMap");
 		map.clipingCamera = clip.AddComponent<Camera>();
 		map.clipingCamera.orthographic = true;
 		SceneKit.Sprite("background", null, 0, 0, 10);
@@ -34,10 +34,10 @@ public static class WorldMapScene
 
 		map.coverDarkPlane = SceneKit.Sprite("coverDarkPlane", null, 0, 0, -2).gameObject;
 
-		Transform social = (map.socialWindowObj = MainMenuScene.Window("socialWindow", null, 0)).transform;
+		Transform social = (map.socialWindowObj = SceneKit.Window("socialWindow", null, 0)).transform;
 		map.fbFriendButton = SceneKit.Button("fbFriendButton", social, 0, 0, -0.5f, 6, 2);
 
-		Transform team = (map.teamNotificationWindow = MainMenuScene.Window("teamNotificationWindow", null, 0)).transform;
+		Transform team = (map.teamNotificationWindow = SceneKit.Window("teamNotificationWindow", null, 0)).transform;
 		SceneKit.Text("notice", team, "Set up your team first", 0, 2, -0.5f);
 		SceneKit.Button("Team_button", team, 0, -2, -0.5f, 4, 2);
 
@@ -50,7 +50,7 @@ public static class WorldMapScene
 
 		GameEventManager events = map.gameObject.AddComponent<GameEventManager>();
 		events.eventsWindow_button = SceneKit.Button("events_button", map.topRightGUI_anchor, 0, -4, 0, 3, 2);
-		events.eventsWindow_anchor = MainMenuScene.Window("eventsWindow_anchor", null, 0);
+		events.eventsWindow_anchor = SceneKit.Window("eventsWindow_anchor", null, 0);
 		events.closeEventsWindow_button = SceneKit.Button("closeEvents_button", events.eventsWindow_anchor.transform, 9, 7, -0.5f);
 
 		map.shopGUI = ShopUI.Build(null);
