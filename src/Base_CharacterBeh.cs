@@ -34,6 +34,8 @@ public class Base_CharacterBeh : MonoBehaviour
 	protected Vector3 hpbar_offsetPos;
 	protected bool _isTouchEnded;
 	private Transform hpbar_T;
+	private int slows;
+	private float unslowedWalkSpeed;
 
 	private int tilePosY = -1;
 	/// <summary>The grid row the character is on: the one set, else the row nearest its y.</summary>
@@ -170,17 +172,19 @@ public class Base_CharacterBeh : MonoBehaviour
 	{
 		currentEffectStatus = state;
 		bool hold = state == CharacterEffectState.stunning || state == CharacterEffectState.freezing;
-		float walkSpeed = stat.walkSpeed;
 		if (hold) {
 			enabled = false;
 			iTween.Stop(gameObject);
-		} else if (state == CharacterEffectState.slow)
-			stat.walkSpeed = walkSpeed * 0.5f;
+		} else if (state == CharacterEffectState.slow && slows++ == 0) {
+			// Overlapping slows halve the speed once; it comes back when the last one ends.
+			unslowedWalkSpeed = stat.walkSpeed;
+			stat.walkSpeed = unslowedWalkSpeed * 0.5f;
+		}
 		// A held character killed meanwhile is let go at once, so that its Update lets it die.
 		for (float time = 0; time < seconds && (stat.hp > 0 || !hold); time += Time.deltaTime)
 			yield return null;
-		if (state == CharacterEffectState.slow)
-			stat.walkSpeed = walkSpeed;
+		if (state == CharacterEffectState.slow && --slows == 0)
+			stat.walkSpeed = unslowedWalkSpeed;
 		// A paused battle (WaveController disabled) keeps the character paused.
 		if (hold && !IsDead)
 			enabled = WaveController.GetInstance == null || WaveController.GetInstance.enabled;

@@ -84,7 +84,10 @@ public class HeroSkillManager:MonoBehaviour,ISkillEffectManager {
 		}
 	}
 	protected  virtual void Update(){
-		
+		// The buttons are shared: only the active hero's countdowns write on their texts.
+		bool _isActive=heroBeh.characterStatus==Base_CharacterBeh.CharacterState.Active;
+		if(timeCounterSkill1_Obj)timeCounterSkill1_Obj.GetComponent<CountingTimeBeh>().displayTimeRemain_Textmesh=_isActive?skill1_CooldownTextmesh:null;
+		if(timeCounterSkill2_Obj)timeCounterSkill2_Obj.GetComponent<CountingTimeBeh>().displayTimeRemain_Textmesh=_isActive?skill2_CooldownTextmesh:null;
 	}
 	
 	/// <summary>
@@ -195,9 +198,8 @@ public class HeroSkillManager:MonoBehaviour,ISkillEffectManager {
 			
 			
 			countingTime.countingTimeComplete_event-=Handle_Skill1_countingTimeComplete_event;
-			skill1_CooldownTextmesh.gameObject.SetActive(false);
 			_isSkill1Delaying=false;
-			skill1_icon.sprite.color=Color.white;
+			if(heroBeh.characterStatus==Base_CharacterBeh.CharacterState.Active)SyncronizeSkillIcons();
 		};
 		
 		
@@ -230,9 +232,8 @@ public class HeroSkillManager:MonoBehaviour,ISkillEffectManager {
 		
 		Handle_Skill2_countingTimeComplete_event=()=>{
 			counting.countingTimeComplete_event-=Handle_Skill2_countingTimeComplete_event;
-			skill2_CooldownTextmesh.gameObject.SetActive(false);
 			_isSkill2Delaying=false;
-			skill2_icon.sprite.color=Color.white;
+			if(heroBeh.characterStatus==Base_CharacterBeh.CharacterState.Active)SyncronizeSkillIcons();
 		};
 		counting.countingTimeComplete_event+=Handle_Skill2_countingTimeComplete_event;
 		

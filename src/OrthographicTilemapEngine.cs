@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Builds the battle grid: one collider per tile, tagged WalkingTable, named "x:y", on layer 3
+/// Builds the battle grid (its last column ends before x = 14, past which MonsterBeh removes units): one collider per tile, tagged WalkingTable, named "x:y", on layer 3
 /// (which both the card drops and the hero taps raycast). Tile (x, y) stands at world
 /// (ORIGIN_X + x * TILE_WIDTH, ORIGIN_Y + y * TILE_HEIGHT, -7 + y): row 4 is the top row (y 2.35,
 /// z -3), row 0 the bottom row (y -6.45, z -7). CreateTileMapCompleteEvent is raised a frame after
@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public class OrthographicTilemapEngine : MonoBehaviour
 {
-	public const int COLUMNS = 12;
+	public const int COLUMNS = 10;
 	public const int ROWS = 5;
 	public const float TILE_WIDTH = 2.2f;
 	public const float TILE_HEIGHT = 2.2f;

@@ -34,6 +34,8 @@ public class WaveBeh : MonoBehaviour
 			Status status = new Status();
 			monsterBeh.stat = status.Setup(pattern);
 			monsterBeh.StartCoroutine_Auto(monsterBeh.Init(j));
+			// Spawned into a paused or ended battle, it holds still like the others until play resumes.
+			monsterBeh.enabled = WaveController.GetInstance.enabled;
 			// Maps row i to TilePosY in reverse, so i 0 gives 4 and i 4 gives 0.
 			monsterBeh.TilePosY = Mathf.Abs(i-4);
 			WaveController.GetInstance.monsterBehList.Add(monsterBeh);

@@ -111,6 +111,7 @@ public class WaveController : MonoBehaviour
 		boss.stat = new BossStatConfig().bossStatList[bossIndex];
 		boss.TilePosY = 4 - BOSS_ROW;
 		boss.Init();
+		boss.enabled = enabled;
 		bossBehList.Add(boss);
 	}
 

@@ -14,10 +14,17 @@ public static class Game
 		Restart(scene);
 	}
 
-	/// <summary>A new run of the start on the same save file.</summary>
+	/// <summary>A new run of the start on the same save file: the game's shared tables start afresh too.</summary>
 	public static void Restart(string scene = "MainMenu")
 	{
 		EngineHost.Reset();
+		ManualManager.unlockUnitCards_list.Clear();
+		ManualManager.All_heroesData_dict = ManualManager.All_helperUnitsData_Dict = SelectHelperStage.HelperCardDataDict = null;
+		UnitManager.ShareUnitConfig = null;
+		HeroesManager.SharedHeroConfig = null;
+		BattleNames.SelectedBattleMode = "Challenge Mode";
+		BossStatConfig.BossLV = 1;
+		CountingTimeBeh.countingTimeBeh_list.Clear();
 		Scenes.RegisterAll();
 		EngineHost.LoadScene(scene);
 		EngineHost.RunFrames(3);
@@ -41,12 +48,14 @@ public static class Game
 
 	public static void Tap(string name)
 	{
-		Assert.Null(EngineHost.Tap(name));
+		string error = EngineHost.Tap(name);
+		Assert.True(error == null, error);
 	}
 
 	public static void Drag(string name, string to)
 	{
-		Assert.Null(EngineHost.Drag(name, to));
+		string error = EngineHost.Drag(name, to);
+		Assert.True(error == null, error);
 	}
 
 	public static string Show()
