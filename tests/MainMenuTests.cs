@@ -79,6 +79,13 @@ public class MainMenuTests
 	{
 		Game.Start();
 		Game.Tap("aboutus_button");
+		System.IO.StringWriter printed = new System.IO.StringWriter();
+		System.IO.TextWriter stdout = System.Console.Out;
+		System.Console.SetOut(printed);
+		Game.Tap("developmentForum");
+		Game.Tap("likeUs_button");
+		System.Console.SetOut(stdout);
+		Assert.Equal(2, printed.ToString().Split("OpenURL: http").Length - 1);
 		Game.Tap("credit_button");
 		Transform credit = GameObject.Find("credit").transform;
 		EngineHost.Wait(1f);

@@ -101,12 +101,18 @@ public class ManualTests
 	}
 
 	[Fact]
-	public void BackSlidesTheManualOut()
+	public void BackOrEscapeSlidesTheManualOut()
 	{
 		OpenManual(0);
 		Game.Tap("back_button");
 		EngineHost.Wait(1f);
 		Assert.DoesNotContain("button: hero_button", Game.Show());
 		Assert.Equal(WorldMapStage.SceneState.general, WorldMapStage.GetInstance.curSceneState);
+		Game.Tap("manual_button");
+		EngineHost.Wait(1f);
+		EngineHost.KeyEscape();
+		EngineHost.Wait(1f);
+		Assert.DoesNotContain("button: hero_button", Game.Show());
+		Assert.Equal("WorldMap", Application.loadedLevelName);
 	}
 }

@@ -84,7 +84,7 @@ public class WorldMapTests
 	}
 
 	[Fact]
-	public void BackToTheMenuSavesAndTeamLeadsToSelectHero()
+	public void LeavingTheMapOrQuittingSavesAndTeamLeadsToSelectHero()
 	{
 		Game.Start();
 		Game.Tap("play_button");
@@ -93,6 +93,11 @@ public class WorldMapTests
 		EngineHost.Frame();
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal(77, PlayerPrefs.GetInt("gold"));
+		Game.Tap("play_button");
+		SaveManager.GetInstance.gold = 88;
+		EngineHost.Quit();
+		Assert.Equal(88, PlayerPrefs.GetInt("gold"));
+		Game.Restart();
 		Game.Tap("play_button");
 		Game.Tap("team_button");
 		Assert.Equal("SelectHero", Application.loadedLevelName);
