@@ -204,8 +204,6 @@ public class Base_CharacterBeh : MonoBehaviour
 
 	private void Die()
 	{
-		if (IsDead)
-			return;
 		stat.hp = 0;
 		animState = AnimationState.dead;
 		OnDeadAnimationState();

@@ -46,8 +46,7 @@ public class BossBeh : Base_CharacterBeh
 		skillTime += Time.deltaTime;
 		if (stateBeh == StateBeh.Attack || stateBeh == StateBeh.Skill)
 			return;
-		if (bossSkill != null && bossSkill.skillAbility != null && bossSkill.skillAbility.cooldown.Length > 0
-			&& skillTime >= bossSkill.skillAbility.cooldown[0]) {
+		if (skillTime >= bossSkill.skillAbility.cooldown[0]) {
 			CastSkill();
 			return;
 		}
@@ -152,14 +151,12 @@ public class BossBeh : Base_CharacterBeh
 	protected override void Handle_deadAnimationComplete(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
 	{
 		base.Handle_deadAnimationComplete(arg1, arg2);
-		Destroy(hud_hpbar);
 		Destroy(gameObject);
 	}
 
 	protected override void Handle_skeletonAnimated_deadComplete(object sender, EventArgs e)
 	{
 		base.Handle_skeletonAnimated_deadComplete(sender, e);
-		Destroy(hud_hpbar);
 		Destroy(gameObject);
 	}
 }

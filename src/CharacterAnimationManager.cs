@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Plays a character's animations by name on its tk2dSpriteAnimator (when it has one) or its
 /// Spine SkeletonAnimation, and raises animationComplete_Event when a played non-looping
-/// animation ends. Both sit on the "animation_data" child.
+/// animation ends. Both sit on the "animation_data" child, animation_data_obj.
 /// </summary>
 public class CharacterAnimationManager : MonoBehaviour
 {
@@ -13,7 +13,7 @@ public class CharacterAnimationManager : MonoBehaviour
 	public tk2dSpriteAnimator animatedSprite;
 	public SkeletonAnimation spineAnim;
 	public GameObject animation_data_obj;
-	internal Vector3 original_animationScale = Vector3.one;
+	internal Vector3 original_animationScale;
 
 	public event EventHandler animationComplete_Event;
 
@@ -22,18 +22,7 @@ public class CharacterAnimationManager : MonoBehaviour
 
 	private void Awake()
 	{
-		if (animation_data_obj == null) {
-			Transform data = transform.Find("animation_data");
-			if (data != null)
-				animation_data_obj = data.gameObject;
-		}
-		if (animation_data_obj != null) {
-			original_animationScale = animation_data_obj.transform.localScale;
-			if (animatedSprite == null)
-				animatedSprite = animation_data_obj.GetComponent<tk2dSpriteAnimator>();
-			if (spineAnim == null)
-				spineAnim = animation_data_obj.GetComponent<SkeletonAnimation>();
-		}
+		original_animationScale = animation_data_obj.transform.localScale;
 	}
 
 	/// <summary>Idle and Walk loop, the others play once.</summary>

@@ -14,11 +14,10 @@ public class CountingTimeBeh : MonoBehaviour
 	public tk2dTextMesh displayTimeRemain_Textmesh;
 	public bool canUpdatable = true;
 	public event Action countingTimeComplete_event;
-	private bool _isComplete;
 
 	private void Update()
 	{
-		if (!canUpdatable || _isComplete)
+		if (!canUpdatable)
 			return;
 		duration -= Time.deltaTime;
 		if (displayTimeRemain_Textmesh) {
@@ -26,7 +25,6 @@ public class CountingTimeBeh : MonoBehaviour
 			displayTimeRemain_Textmesh.Commit();
 		}
 		if (duration <= 0) {
-			_isComplete = true;
 			if (countingTimeComplete_event != null)
 				countingTimeComplete_event();
 			Destroy(gameObject);

@@ -19,17 +19,12 @@ public class GameEffectManager
 
 	public GameObject CreateParticleEffect(string name, Vector3 pos)
 	{
-		GameObject effect = Create(name, pos);
+		GameObject effect = CreateBulletEffect(name, pos);
 		Object.Destroy(effect, PARTICLE_LIFETIME);
 		return effect;
 	}
 
 	public GameObject CreateBulletEffect(string name, Vector3 pos)
-	{
-		return Create(name, pos);
-	}
-
-	private GameObject Create(string name, Vector3 pos)
 	{
 		GameObject obj = Object.Instantiate(Resources.Load("ParticleFX/" + name, typeof(GameObject))) as GameObject;
 		obj.name = name;

@@ -38,10 +38,7 @@ public class GameEventManager : MonoBehaviour
 
 	public void ConnectingGameService()
 	{
-		if (!GameService.GetInstance.isConnected)
-			return;
-
-		List<string> events = ParseManager.GetInstance.GetCurrentEvents();
+		List<string> events = GameService.GetInstance.currentEvents;
 		SaveManager.GetInstance.eventdata = JsonWriter.Serialize(events);
 		SaveManager.GetInstance.SaveEVENTDATA();
 

@@ -1,17 +1,18 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// The online game service; GameEventManager asks it for the events only while connected.
+/// The online game service: connects through ParseManager when the map wakes and holds the current events.
 /// </summary>
 public class GameService
 {
 	static GameService instance;
 	public static GameService GetInstance { get { if (instance == null) InitSingleton(); return instance; } }
 
-	public bool isConnected;
+	public List<string> currentEvents;
 
 	public static void InitSingleton()
 	{
-		if (instance == null)
-			instance = new GameService();
-		instance.isConnected = true;
+		instance = new GameService();
+		instance.currentEvents = ParseManager.GetInstance.GetCurrentEvents();
 	}
 }

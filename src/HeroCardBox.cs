@@ -14,10 +14,11 @@ public class HeroCardBox : SlotCardBox {
 	}
 
 	internal override void RemoveCard (string cardName) {
+		List<string> heroes = SelectHeroesStage.GetInstance.selectedHeroes_list;
 		if (TakeCard (cardName)) {
-			SelectHeroesStage.GetInstance.selectedHeroes_list.Remove (cardName);
+			heroes.Remove (cardName);
 			SelectHeroesStage.GetInstance.ActiveUnAvailableCard (cardName);
 		}
-		EnableButton (SelectHeroesStage.GetInstance.play_button, SelectHeroesStage.GetInstance.selectedHeroes_list.Count == slots.Length);
+		EnableButton (SelectHeroesStage.GetInstance.play_button, heroes.Count == slots.Length);
 	}
 }

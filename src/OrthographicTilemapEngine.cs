@@ -3,11 +3,9 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Builds the battle grid (its last column ends before x = 14, past which MonsterBeh removes units): one collider per tile, tagged WalkingTable, named "x:y", on layer 3
-/// (which both the card drops and the hero taps raycast). Tile (x, y) stands at world
-/// (ORIGIN_X + x * TILE_WIDTH, ORIGIN_Y + y * TILE_HEIGHT, -7 + y): row 4 is the top row (y 2.35,
-/// z -3), row 0 the bottom row (y -6.45, z -7). CreateTileMapCompleteEvent is raised a frame after
-/// the grid is built.
+/// Builds the battle grid, ending before x = 14: one collider per tile, tagged WalkingTable, named
+/// "x:y", on layer 3. Tile (x, y) stands at TilePosition(x, y); row 0 is the bottom row.
+/// CreateTileMapCompleteEvent is raised a frame after the grid is built.
 /// </summary>
 public class OrthographicTilemapEngine : MonoBehaviour
 {

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Runs the waves of a battle. Wave w belongs to level (w - 1) / 10 and is wave (w - 1) % 10 of
-/// it; a level has WAVES_PER_LEVEL waves. A wave spawns, after its WaveBeh's InitDelay, 1 + index
-/// + level / 2 (at most 5) attackers on each of the 5 rows, of the first 3 + level patterns; from
-/// level 1 on the last wave of the level (every wave in Event Mode) brings a boss on the middle
-/// row. The next
-/// wave starts when every attacker and boss of the wave is dead; after the last one the battle is
-/// won.
+/// Runs the waves of a battle. Wave w is wave (w - 1) % 10 of level (w - 1) / 10; a level has
+/// WAVES_PER_LEVEL waves. A wave spawns 1 + index + level / 2 (at most 5) attackers on each of
+/// the 5 rows; from level 1 on the level's last wave (every wave in Event Mode) brings a boss.
+/// The next wave starts when the wave is dead; after the last one the battle is won.
 /// </summary>
 public class WaveController : MonoBehaviour
 {
@@ -52,8 +49,7 @@ public class WaveController : MonoBehaviour
 		instance = this;
 		SpringDead = false;
 		foreach (KeyValuePair<int, string> path in PathManager.PATH_MONSTERS_DICT)
-			if (!monstersPrefabDict.ContainsKey(path.Key))
-				monstersPrefabDict[path.Key] = Resources.Load(path.Value, typeof(GameObject)) as GameObject;
+			monstersPrefabDict[path.Key] = Resources.Load(path.Value, typeof(GameObject)) as GameObject;
 	}
 
 	private void OnDestroy()
@@ -121,8 +117,7 @@ public class WaveController : MonoBehaviour
 			return;
 		currentWaveBeh.UpdateInitialWaveTime();
 		waveTime += Time.deltaTime;
-		// Spawning is done one second after the wave's delay; then the wave lasts while any
-		// attacker or boss lives.
+		// Spawning is done a second after the wave's delay.
 		if (waveTime < currentWaveBeh.InitDelay + 1f || monsterBehList.Count > 0 || bossBehList.Count > 0)
 			return;
 		if (currentWave >= lastWave) {

@@ -1,5 +1,3 @@
 public enum WeaponType
 {
-	Melee,
-	Ranged
 }

@@ -9,7 +9,7 @@ public static class BattleStageScene
 {
 	public static void Build()
 	{
-		Camera camera = SceneKit.MainCamera(4.4f, -1f, 10f);
+		Camera camera = SceneKit.MainCamera(4.4f, -1f);
 		BattleStage stage = SceneKit.Controller<BattleStage>();
 		GameObject controller = stage.gameObject;
 		stage.background_clip = SceneKit.EmptyClip("BattleStage");

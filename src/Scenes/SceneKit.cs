@@ -17,7 +17,7 @@ public static class SceneKit
 
 	public static GameObject Obj(string name, GameObject parent, float x = 0, float y = 0, float z = 0)
 	{
-		return Obj(name, parent == null ? null : parent.transform, x, y, z);
+		return Obj(name, parent.transform, x, y, z);
 	}
 
 	public static tk2dSprite Sprite(string name, Transform parent, float x = 0, float y = 0, float z = 0)
@@ -33,7 +33,7 @@ public static class SceneKit
 		return textmesh;
 	}
 
-	public static BoxCollider Box(GameObject obj, float width = 1.5f, float height = 1f)
+	public static BoxCollider Box(GameObject obj, float width, float height)
 	{
 		BoxCollider box = obj.AddComponent<BoxCollider>();
 		box.size = new Vector3(width, height, 0.2f);
@@ -51,13 +51,13 @@ public static class SceneKit
 	}
 
 	/// <summary>The orthographic camera tagged MainCamera, carrying CameraControl.</summary>
-	public static Camera MainCamera(float x = 0, float y = 0, float size = 10f)
+	public static Camera MainCamera(float x = 0, float y = 0)
 	{
 		GameObject obj = Obj("Main Camera", (Transform)null, x, y, -100f);
 		obj.tag = "MainCamera";
 		Camera camera = obj.AddComponent<Camera>();
 		camera.orthographic = true;
-		camera.orthographicSize = size;
+		camera.orthographicSize = 10f;
 		obj.AddComponent<AudioSource>();
 		obj.AddComponent<CameraControl>();
 		return camera;
@@ -73,9 +73,9 @@ public static class SceneKit
 	}
 
 	/// <summary>An inactive panel at local (0, 0, -4).</summary>
-	internal static GameObject Window(string name, Transform parent, float y)
+	internal static GameObject Window(string name, Transform parent)
 	{
-		GameObject window = Obj(name, parent, 0, y, -4);
+		GameObject window = Obj(name, parent, 0, 0, -4);
 		window.SetActive(false);
 		return window;
 	}

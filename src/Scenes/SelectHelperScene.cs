@@ -26,7 +26,7 @@ public static class SelectHelperScene
 		stage.play_button = SceneKit.Button("play_button", null, 15, 8.5f, 0, 3, 2);
 		stage.coin_textmesh = SceneKit.Text("coin", null, "0", -9, 8.5f);
 
-		Transform window = (stage.unlockCardWindowUI = SceneKit.Window("unlockCardWindow", null, 0)).transform;
+		Transform window = (stage.unlockCardWindowUI = SceneKit.Window("unlockCardWindow", null)).transform;
 		stage.confirmationTextmesh = SceneKit.Text("confirmation", window, "", -8, -1, -0.5f);
 		stage.buy_button = SceneKit.Button("buy_button", window, -10, -2.5f, -0.5f, 3, 1.5f);
 		stage.cancel_button = SceneKit.Button("cancel_button", window, -6, -2.5f, -0.5f, 3, 1.5f);
@@ -34,7 +34,7 @@ public static class SelectHelperScene
 		string[] slotNames = { "first", "second", "third", "fourth" };
 		for (int i = 0; i < slotNames.Length; i++)
 			stage.purchaseSlotBTs[i] = SceneKit.Button(slotNames[i], null, 15, 5 - i * 2, 0, 3, 1.5f);
-		window = (stage.purchaseCardWindow = SceneKit.Window("purchaseCardWindow", null, 0)).transform;
+		window = (stage.purchaseCardWindow = SceneKit.Window("purchaseCardWindow", null)).transform;
 		stage.purchaseSlotTextInfo = SceneKit.Text("purchaseSlotInfo", window, "", 8, -1, -0.5f);
 		stage.confirmPurchaseBT = SceneKit.Button("confirmSlot_button", window, 6, -2.5f, -0.5f, 3, 1.5f);
 		stage.cancelPurchaseBT = SceneKit.Button("cancelSlot_button", window, 10, -2.5f, -0.5f, 3, 1.5f);

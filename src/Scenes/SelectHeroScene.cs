@@ -20,7 +20,7 @@ public static class SelectHeroScene
 			Transform card = stage.cards_transform[i] = Card(HeroesManager.AllHeroNames_List[i], cards, anchorX[i], 0, 4, 5).transform;
 			card.localScale = anchor.localScale;
 		}
-		stage.selectedCardBox_object = CardBox<HeroCardBox>(-6, 30, 6, 3, 6);
+		CardBox<HeroCardBox>(-6, 30, 6, 3, 6);
 		stage.play_button = SceneKit.Button("play_button", null, 15, 8.5f, 0, 3, 2);
 		stage.back_button = SceneKit.Button("back_button", null, -15, 8.5f, 0, 3, 2);
 	}

@@ -22,8 +22,7 @@ public static class WorldMapScene
 
 		map.topLeftGUI_anchor = SceneKit.Obj("topLeftGUI_anchor", (Transform)null, -14, 0, 0).transform;
 		map.mainMenu_button = SceneKit.Button("mainMenu_button", map.topLeftGUI_anchor, 0, 8, 0, 3, 2);
-		map.gold_button = SceneKit.Button("gold_button", map.topLeftGUI_anchor, 5, 8, 0, 4, 1.5f);
-		map.gold_textmesh = SceneKit.Text("gold", map.gold_button.transform, "0", 0, 0, -0.1f);
+		map.gold_textmesh = SceneKit.Text("gold", SceneKit.Button("gold_button", map.topLeftGUI_anchor, 5, 8, 0, 4, 1.5f).transform, "0", 0, 0, -0.1f);
 		map.exp_textmesh = SceneKit.Text("exp", map.topLeftGUI_anchor, "0 EXP", 10, 8);
 
 		map.topRightGUI_anchor = SceneKit.Obj("topRightGUI_anchor", (Transform)null, 14, 0, 0).transform;
@@ -34,10 +33,10 @@ public static class WorldMapScene
 
 		map.coverDarkPlane = SceneKit.Sprite("coverDarkPlane", null, 0, 0, -2).gameObject;
 
-		Transform social = (map.socialWindowObj = SceneKit.Window("socialWindow", null, 0)).transform;
+		Transform social = (map.socialWindowObj = SceneKit.Window("socialWindow", null)).transform;
 		map.fbFriendButton = SceneKit.Button("fbFriendButton", social, 0, 0, -0.5f, 6, 2);
 
-		Transform team = (map.teamNotificationWindow = SceneKit.Window("teamNotificationWindow", null, 0)).transform;
+		Transform team = (map.teamNotificationWindow = SceneKit.Window("teamNotificationWindow", null)).transform;
 		SceneKit.Text("notice", team, "Set up your team first", 0, 2, -0.5f);
 		SceneKit.Button("Team_button", team, 0, -2, -0.5f, 4, 2);
 
@@ -50,7 +49,7 @@ public static class WorldMapScene
 
 		GameEventManager events = map.gameObject.AddComponent<GameEventManager>();
 		events.eventsWindow_button = SceneKit.Button("events_button", map.topRightGUI_anchor, 0, -4, 0, 3, 2);
-		events.eventsWindow_anchor = SceneKit.Window("eventsWindow_anchor", null, 0);
+		events.eventsWindow_anchor = SceneKit.Window("eventsWindow_anchor", null);
 		events.closeEventsWindow_button = SceneKit.Button("closeEvents_button", events.eventsWindow_anchor.transform, 9, 7, -0.5f);
 
 		map.shopGUI = ShopUI.Build(null);
