@@ -13,13 +13,10 @@ public class FBResult
 
 public static class FB
 {
-	public static bool IsInitialized { get; private set; }
 	public static bool IsLoggedIn { get { return false; } }
-	public static string UserId { get { return ""; } }
 
 	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
 	{
-		IsInitialized = true;
 		if (onInitComplete != null) onInitComplete();
 	}
 

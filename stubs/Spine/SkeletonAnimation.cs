@@ -15,16 +15,12 @@ namespace Spine
 	{
 		public Animation Animation { get; private set; }
 		public float Time { get; set; }
-		public bool Loop { get; set; }
 
 		public void SetAnimation(string animationName, bool loop)
 		{
 			Animation = new Animation(animationName, 1f);
-			Loop = loop;
 			Time = 0;
 		}
-
-		public void ClearAnimation() { Animation = null; }
 
 		public void Update(float delta) { Time += delta; }
 
@@ -34,31 +30,19 @@ namespace Spine
 
 public class SkeletonAnimation : MonoBehaviour
 {
-	public string animationName;
-	public bool loop;
 	public float timeScale = 1;
 	public Spine.AnimationState state;
-	string appliedName;
-
-	// Sets the animation at once with the current loop flag.
-	public string AnimationName
-	{
-		get { return state.Animation == null ? null : state.Animation.Name; }
-		set { animationName = appliedName = value; if (string.IsNullOrEmpty(value)) state.ClearAnimation(); else state.SetAnimation(value, loop); }
-	}
 
 	void Awake() { Initialize(); }
 
-	// Back to the start: a fresh state; animationName is applied again.
+	// Back to the start: a fresh state.
 	public void Initialize()
 	{
 		state = new Spine.AnimationState();
-		appliedName = null;
 	}
 
 	void Update()
 	{
-		if (animationName != appliedName) AnimationName = animationName;
 		state.Update(Time.deltaTime * timeScale);
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
-		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static int assetDepth;
 		static List<MonoBehaviour> pending;
@@ -23,8 +22,6 @@ namespace UnityEngine
 		static GameObject pressed;
 		internal static readonly List<string> guiText = new List<string>();
 		internal static bool recordGUI;
-
-		internal class Invocation { public MonoBehaviour owner; public string name; public float at, rate; }
 
 		public static float FrameTime = 1f / 30f;
 		public static bool QuitRequested;
@@ -116,14 +113,12 @@ namespace UnityEngine
 				foreach (var b in bs) if (b.awoken) { b.awoken = false; Call(b, "OnDestroy"); }
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
 				foreach (var x in tree) { x.destroyed = true; foreach (var c in x.comps) c.destroyed = true; }
-				invokes.RemoveAll(i => i.owner.destroyed);
 				return;
 			}
 			var mb = o as MonoBehaviour;
 			if (mb != null) {
 				Sleep(mb);
 				if (mb.awoken) Call(mb, "OnDestroy");
-				invokes.RemoveAll(i => i.owner == mb);
 			}
 			if (o is Transform) { DestroyNow(((Transform)o).gameObject); return; }
 			var comp = o as Component;
@@ -163,17 +158,13 @@ namespace UnityEngine
 			var m = Method(b.GetType(), name, 0);
 			return m == null ? null : Invoke(b, m, null);
 		}
-		internal static bool Send(GameObject g, string name, object value)
+		internal static void Send(GameObject g, string name, object value)
 		{
-			bool any = false;
 			foreach (var b in g.comps.OfType<MonoBehaviour>().ToArray()) {
 				if (b.destroyed) continue;
 				var m = (value != null ? Method(b.GetType(), name, 1) : null) ?? Method(b.GetType(), name, 0) ?? Method(b.GetType(), name, 1);
-				if (m == null) continue;
-				any = true;
-				Invoke(b, m, value);
+				if (m != null) Invoke(b, m, value);
 			}
-			return any;
 		}
 		public static void SendToAll(string message, object arg)
 		{
@@ -202,7 +193,7 @@ namespace UnityEngine
 		internal static void StopRoutines(MonoBehaviour b) { foreach (var c in routines) if (c.owner == b) c.done = true; }
 		static void Step(Coroutine c)
 		{
-			c.waitFor = null; c.endOfFrame = false; c.waitUntil = 0f; c.resumeFrame = 0;
+			c.waitUntil = 0f; c.resumeFrame = 0;
 			while (!c.done) {
 				if (c.stack.Count == 0) { c.done = true; return; }
 				var top = c.stack.Peek();
@@ -215,36 +206,22 @@ namespace UnityEngine
 				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
 				c.resumeFrame = Time.frameCount + 1;
 				if (y is WaitForSeconds) c.waitUntil = Time.time + ((WaitForSeconds)y).seconds;
-				else if (y is WaitForEndOfFrame) { c.endOfFrame = true; c.resumeFrame = Time.frameCount; }
-				else if (y is Coroutine) c.waitFor = (Coroutine)y;
 				return;
 			}
 		}
-		static void RunRoutines(bool endOfFrame)
+		static void RunRoutines()
 		{
 			foreach (var c in routines.ToArray()) {
 				if (c.done) continue;
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
-				if (c.endOfFrame != endOfFrame || Time.frameCount < c.resumeFrame || Time.time + 1e-4f < c.waitUntil) continue;
-				if (c.waitFor != null && !c.waitFor.done) continue;
+				if (Time.frameCount < c.resumeFrame || Time.time + 1e-4f < c.waitUntil) continue;
 				Step(c);
 			}
 			routines.RemoveAll(c => c.done);
 		}
-		static void RunInvokes()
-		{
-			foreach (var i in invokes.ToArray()) {
-				if (i.owner.destroyed) { invokes.Remove(i); continue; }
-				if (!i.owner.gameObject.activeInHierarchy || Time.time + 1e-4f < i.at) continue;
-				if (i.rate > 0f) i.at += i.rate; else invokes.Remove(i);
-				var m = Method(i.owner.GetType(), i.name, 0);
-				if (m != null) Invoke(i.owner, m, null);
-				else Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.name + " couldn't be called.");
-			}
-		}
 
 		// ---- instantiate ----
-		internal static Object Instantiate(Object original, bool hasPos, Vector3 pos, Quaternion rot)
+		internal static Object Instantiate(Object original)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			var comp = original as Component;
@@ -258,7 +235,6 @@ namespace UnityEngine
 			Build(() => {
 				made = src.builder != null ? src.builder() : CloneTree(src);
 				made.name = src.name + "(Clone)";
-				if (hasPos) { made.transform.position = pos; made.transform.rotation = rot; }
 			});
 			return comp == null ? made : made.GetComponent(comp.GetType());
 		}
@@ -328,11 +304,8 @@ namespace UnityEngine
 					if (r != null) b.StartCoroutine(r);
 				}
 			foreach (var b in snap) if (b.started && b.isOn && !b.destroyed) Call(b, "Update");
-			RunInvokes();
-			RunRoutines(false);
+			RunRoutines();
 			try { FrameUpdate?.Invoke(); } catch (Exception e) { Debug.LogException(e); }
-			foreach (var b in behaviours.ToArray()) if (b.started && b.isOn && !b.destroyed) Call(b, "LateUpdate");
-			RunRoutines(true);
 			foreach (var d in destroyQueue.ToArray())
 				if (Time.time + 1e-4f >= d.Value) { destroyQueue.Remove(d); DestroyNow(d.Key); }
 			if (pendingLevel != null) { var l = pendingLevel; pendingLevel = null; LoadScene(l); }
@@ -426,12 +399,6 @@ namespace UnityEngine
 			if (cam != null && Physics.Raycast(cam.ScreenPointToRay(screenPos), out hit)) g = hit.collider.gameObject;
 			Press(g, screenPos);
 		}
-		public static void MouseMove(Vector3 screenPos)
-		{
-			Input.mousePosition = screenPos;
-			if (Input.held && pressed != null) mouseMessages.Add(new KeyValuePair<GameObject, string>(pressed, "OnMouseDrag"));
-			Frame();
-		}
 		public static void MouseUp()
 		{
 			var cam = Camera.main;
@@ -477,7 +444,6 @@ namespace UnityEngine
 			SendToAll("OnApplicationQuit", null);
 			QuitRequested = true;
 		}
-		public static void SetScreenSize(int width, int height) { Screen.width = width; Screen.height = height; }
 		public static void Reset()
 		{
 			foreach (var g in Live().Where(g => g.transform.parent == null).ToArray()) DestroyNow(g);
@@ -485,7 +451,6 @@ namespace UnityEngine
 			objects.Clear();
 			behaviours.Clear();
 			routines.Clear();
-			invokes.Clear();
 			destroyQueue.Clear();
 			mouseMessages.Clear();
 			pending = null;

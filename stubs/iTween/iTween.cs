@@ -12,8 +12,8 @@ public class iTween : MonoBehaviour
 	}
 
 	Hashtable args;
-	bool started, isLocal;
-	float time, delay, elapsed;
+	bool started;
+	float time, elapsed;
 	EaseType easeType;
 	Vector3 from, to;
 
@@ -32,10 +32,7 @@ public class iTween : MonoBehaviour
 		Stop(target);
 		iTween tween = target.AddComponent<iTween>();
 		tween.args = args;
-		tween.isLocal = args.Contains("islocal") && (bool)args["islocal"];
-		tween.delay = args.Contains("delay") ? System.Convert.ToSingle(args["delay"]) : 0;
-		object ease = args["easetype"];
-		tween.easeType = ease == null ? Defaults.easeType : ease is string ? (EaseType)System.Enum.Parse(typeof(EaseType), (string)ease) : (EaseType)ease;
+		tween.easeType = Defaults.easeType;
 	}
 
 	public static void Stop(GameObject target)
@@ -43,34 +40,22 @@ public class iTween : MonoBehaviour
 		foreach (iTween tween in target.GetComponents<iTween>()) { tween.enabled = false; Destroy(tween); }
 	}
 
-	Vector3 Position
-	{
-		get { return isLocal ? transform.localPosition : transform.position; }
-		set { if (isLocal) transform.localPosition = value; else transform.position = value; }
-	}
-
 	void Update()
 	{
-		if (delay > 0) { delay -= Time.deltaTime; return; }
 		if (!started) {
 			started = true;
-			from = Position;
-			object p = args["position"];
-			to = p == null ? from : p is Transform ? (isLocal ? ((Transform)p).localPosition : ((Transform)p).position) : (Vector3)p;
-			if (args.Contains("x")) to.x = System.Convert.ToSingle(args["x"]);
-			if (args.Contains("y")) to.y = System.Convert.ToSingle(args["y"]);
-			if (args.Contains("z")) to.z = System.Convert.ToSingle(args["z"]);
-			time = args.Contains("speed") ? Vector3.Distance(from, to) / System.Convert.ToSingle(args["speed"])
-				: args.Contains("time") ? System.Convert.ToSingle(args["time"]) : 1f;
+			from = transform.position;
+			to = (Vector3)args["position"];
+			time = System.Convert.ToSingle(args["time"]);
 		}
 		elapsed += Time.deltaTime;
 		float t = time > 0 ? Mathf.Min(elapsed / time, 1) : 1;
 		if (t < 1) {
 			float e = easeType == EaseType.linear ? t : 1 - Mathf.Pow(2, -10 * t);
-			Position = from + (to - from) * e;
+			transform.position = from + (to - from) * e;
 			return;
 		}
-		Position = to;
+		transform.position = to;
 		enabled = false;
 		Destroy(this);
 		if (args["oncomplete"] is string) {

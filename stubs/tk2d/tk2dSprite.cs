@@ -26,14 +26,12 @@ public class tk2dSpriteCollectionData : MonoBehaviour
 public abstract class tk2dBaseSprite : MonoBehaviour
 {
 	public tk2dSpriteCollectionData Collection;
-	public int spriteId;
 	public tk2dSpriteDefinition CurrentSprite = new tk2dSpriteDefinition { name = "" };
 	public Color color = Color.white;
 	public Vector3 scale = Vector3.one;
 
 	public bool FlipX
 	{
-		get { return scale.x < 0; }
 		set { scale = new Vector3(Mathf.Abs(scale.x) * (value ? -1 : 1), scale.y, scale.z); }
 	}
 
@@ -46,7 +44,6 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 	public bool SetSprite(int newSpriteId)
 	{
 		if (Collection == null || newSpriteId < 0 || newSpriteId >= Collection.spriteDefinitions.Length) return false;
-		spriteId = newSpriteId;
 		CurrentSprite = Collection.spriteDefinitions[newSpriteId];
 		return true;
 	}
@@ -55,12 +52,6 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 	{
 		Collection = newCollection;
 		return SetSprite(name);
-	}
-
-	public bool SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId)
-	{
-		Collection = newCollection;
-		return SetSprite(newSpriteId);
 	}
 }
 

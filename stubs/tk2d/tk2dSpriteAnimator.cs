@@ -1,13 +1,10 @@
-// Stand-in for 2D Toolkit: sprite animation clips, libraries and the animator (blank art, game time).
+// Stand-in for 2D Toolkit: sprite animation clips and the animator (blank art, game time).
 using System.Collections.Generic;
 using UnityEngine;
 
 public class tk2dSpriteAnimationFrame
 {
-	public tk2dSpriteCollectionData spriteCollection;
-	public int spriteId;
 	public bool triggerEvent;
-	public string eventInfo = "";
 	public int eventInt;
 }
 
@@ -23,20 +20,8 @@ public class tk2dSpriteAnimationClip
 	public tk2dSpriteAnimationFrame GetFrame(int frame) { return frames[frame]; }
 }
 
-public class tk2dSpriteAnimation : MonoBehaviour
-{
-	public tk2dSpriteAnimationClip[] clips = new tk2dSpriteAnimationClip[0];
-
-	public tk2dSpriteAnimationClip GetClipByName(string name)
-	{
-		return System.Array.Find(clips, c => c.name == name);
-	}
-}
-
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-	public tk2dSpriteAnimation Library;
-	public int DefaultClipId;
 	public bool playAutomatically;
 	public System.Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
 	public System.Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> AnimationEventTriggered;
@@ -51,15 +36,14 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	public tk2dSpriteAnimationClip DefaultClip
 	{
-		get { return Library != null && DefaultClipId < Library.clips.Length ? Library.clips[DefaultClipId] : GetClip("Default"); }
+		get { return GetClip("Default"); }
 	}
 
-	// A clip the library lacks is made with a plain length: 6 frames at 12 fps; Idle/Walk loop,
+	// A clip is made with a plain length: 6 frames at 12 fps; Idle/Walk loop,
 	// others play once with event frames 2 and 4 (eventInt 1).
 	tk2dSpriteAnimationClip GetClip(string name)
 	{
-		tk2dSpriteAnimationClip clip = Library != null ? Library.GetClipByName(name) : null;
-		if (clip != null) return clip;
+		tk2dSpriteAnimationClip clip;
 		if (madeClips.TryGetValue(name, out clip)) return clip;
 		bool loop = name == "Idle" || name == "Walk" || name == "idle" || name == "walk";
 		clip = new tk2dSpriteAnimationClip { name = name, fps = 12, frames = new tk2dSpriteAnimationFrame[6],
@@ -92,8 +76,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	public bool IsPlaying(string name) { return Playing && CurrentClip != null && CurrentClip.name == name; }
 
-	public bool IsPlaying(tk2dSpriteAnimationClip clip) { return Playing && CurrentClip == clip; }
-
 	void Update()
 	{
 		if (Playing) Advance(Time.deltaTime * CurrentClip.fps);
@@ -111,7 +93,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		for (int f = lastFrame + 1; f <= frame; f++) {
 			lastFrame = f;
 			tk2dSpriteAnimationFrame data = clip.frames[f % count];
-			if (data.spriteCollection != null && Sprite != null) Sprite.SetSprite(data.spriteCollection, data.spriteId);
 			if (data.triggerEvent && AnimationEventTriggered != null) AnimationEventTriggered(this, clip, f % count);
 			if (CurrentClip != clip || !Playing) return;
 		}
