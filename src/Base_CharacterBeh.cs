@@ -34,7 +34,7 @@ public class Base_CharacterBeh : MonoBehaviour
 	protected Vector3 hpbar_offsetPos;
 	protected bool _isTouchEnded;
 	private Transform hpbar_T;
-	private int slows;
+	private int slows, holds;
 	private float unslowedWalkSpeed;
 
 	private int tilePosY = -1;
@@ -173,6 +173,7 @@ public class Base_CharacterBeh : MonoBehaviour
 		currentEffectStatus = state;
 		bool hold = state == CharacterEffectState.stunning || state == CharacterEffectState.freezing;
 		if (hold) {
+			holds++;
 			enabled = false;
 			iTween.Stop(gameObject);
 		} else if (state == CharacterEffectState.slow && slows++ == 0) {
@@ -185,8 +186,8 @@ public class Base_CharacterBeh : MonoBehaviour
 			yield return null;
 		if (state == CharacterEffectState.slow && --slows == 0)
 			stat.walkSpeed = unslowedWalkSpeed;
-		// A paused battle (WaveController disabled) keeps the character paused.
-		if (hold && !IsDead)
+		// Let go when the last hold ends; a paused battle (WaveController disabled) keeps it paused.
+		if (hold && --holds == 0 && !IsDead)
 			enabled = WaveController.GetInstance == null || WaveController.GetInstance.enabled;
 		if (currentEffectStatus == state)
 			currentEffectStatus = CharacterEffectState.none;
