@@ -304,6 +304,26 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void OverlappingHoldsAndSlowsLastUntilTheLastEnds()
+	{
+		Enter();
+		WaitUntil(5.1f);
+		MonsterBeh orc = Monster(1);
+		float speed = orc.stat.walkSpeed;
+		orc.BridgeEffect(Base_CharacterBeh.CharacterEffectState.stunning, 0, 1, 2f);
+		orc.BridgeEffect(Base_CharacterBeh.CharacterEffectState.slow, 0, 1, 2f);
+		EngineHost.Wait(1f);
+		orc.BridgeEffect(Base_CharacterBeh.CharacterEffectState.freezing, 0, 1, 2f);
+		orc.BridgeEffect(Base_CharacterBeh.CharacterEffectState.slow, 0, 1, 2f);
+		EngineHost.Wait(1.5f);
+		Assert.False(orc.enabled);
+		Assert.Equal(speed / 2, orc.stat.walkSpeed);
+		EngineHost.Wait(1f);
+		Assert.True(orc.enabled);
+		Assert.Equal(speed, orc.stat.walkSpeed);
+	}
+
+	[Fact]
 	public void DeathRewardsDependOnWhoDied()
 	{
 		Enter(0, null, "Halloween_Night");
