@@ -10,6 +10,8 @@ public static class Game
 {
 	public static void Start(string scene = "MainMenu")
 	{
+		if (PlayerPrefs.FilePath.StartsWith(Path.GetTempPath()))
+			File.Delete(PlayerPrefs.FilePath);
 		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "hd-prefs-" + Guid.NewGuid().ToString("N") + ".json");
 		Restart(scene);
 	}
