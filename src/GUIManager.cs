@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using JsonFx.Json;
+using Holoville.HOTween;
 
 /// <summary>
 /// The battle HUD: souls, EXP and gold, the support cards and shovel, and the pause, shovel,
@@ -53,6 +54,10 @@ public class GUIManager : MonoBehaviour {
 	}
 
 	void Update() {
+		// The HUD's cards and shovel take drags only while no window lies over them.
+		foreach(Transform slot in supportCard_transform)
+			foreach(Transform card in slot)
+				card.collider.enabled = currentState == GUI_state.normal;
 		if(currentState == GUI_state.upgrade)
 			upgradeStatGUI.UpdateUpgradeState();
 		else if(currentState == GUI_state.inventory)
@@ -128,10 +133,11 @@ public class GUIManager : MonoBehaviour {
 
 	#region Windows
 	/// <summary>
-	/// Opens a window over the paused battle; only from the normal state.
+	/// Opens a window over the paused battle; only from the normal state, and not while the
+	/// window still slides (its slide out ends by hiding it).
 	/// </summary>
 	private void OpenWindow(GUI_state state, GameObject window) {
-		if(currentState != GUI_state.normal)
+		if(currentState != GUI_state.normal || HOTween.IsTweening(window.transform))
 			return;
 		currentState = state;
 		BattleStage.GetInstance.SetActiveGameState(false);

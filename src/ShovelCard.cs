@@ -86,10 +86,10 @@ public class ShovelCard : DragableObject {
 
 				if(_isDropObject) {
 					if(!isEmpty) {
-						// Each unit on this tile adds another subscription and overwrites the
-						// target, so the handler runs once per match against the last one found.
+						// Only a trap or wall holds a tile, one a tile, so a single unit matches
+						// and subscribes once; soldiers hold none.
 						foreach(MonsterBeh item in UnitManager.GetInstance.list_ofUnits) {
-							if(item.tileArea.x == area.x && item.tileArea.y == area.y) {
+							if(item.stat.unitType != Status.UnitType.soldier && item.tileArea.x == area.x && item.tileArea.y == area.y) {
 								destroyItem = item;
 								destroyArea = area;
 								destroyUnit_event += Handle_destroyUnit_event;

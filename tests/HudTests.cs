@@ -112,21 +112,28 @@ public class HudTests
 		Battle();
 		GUIManager.GetInstance.AddSoul(60);
 		Game.Drag("Swordman", "3:2");
-		Game.Drag("PunjiTraps", "5:1");
-		Game.Drag("Shovel", "5:2");
+		// Tile 0:0 is freed of the Paladin: the soldier, which holds no tile, is never offered for it.
+		Game.Tap("Paladin_icon");
+		Game.Tap("4:0");
+		EngineHost.Wait(5f);
+		Game.Drag("PunjiTraps", "0:0");
+		Game.Drag("Shovel", "0:1");
 		Assert.DoesNotContain("Remove", Game.Show());
-		Game.Drag("Shovel", "5:1");
+		Game.Drag("Shovel", "0:0");
 		Assert.Contains(Text("Remove PunjiTraps ?"), Game.Show());
 		Game.Tap("shovelNo_button");
 		Assert.DoesNotContain("shovelYes_button", Game.Show());
 		MonsterBeh trap = Unit("PunjiTraps");
 		Assert.True(trap);
-		Game.Drag("Shovel", "5:1");
+		Game.Drag("Shovel", "0:0");
+		// The open window lies over the shovel: a second drop asks nothing more.
+		Game.Drag("Shovel", "0:0");
 		Game.Tap("shovelYes_button");
 		Assert.False(trap);
 		Assert.Null(Unit("PunjiTraps"));
 		Assert.NotNull(Unit("Swordman"));
-		Game.Drag("Mud", "5:1");
+		Assert.DoesNotContain("shovelYes_button", Game.Show());
+		Game.Drag("Mud", "0:0");
 		Assert.NotNull(Unit("Mud"));
 		Assert.Equal(0, EngineHost.ErrorCount);
 	}
@@ -142,6 +149,8 @@ public class HudTests
 		string shown = Game.Show();
 		Assert.Contains(Text("Pause"), shown);
 		float attacker = Attacker(4).transform.position.x, soldier = Unit("Swordman").transform.position.x;
+		// The window lies over the cards: a drop spends no souls and places nothing.
+		Game.Drag("PunjiTraps", "5:1");
 		EngineHost.Wait(1.5f);
 		// The reborn countdown on the dead hero's icon holds too.
 		Assert.Equal(shown, Game.Show());
@@ -152,6 +161,7 @@ public class HudTests
 		Assert.DoesNotContain(Text("Pause"), Game.Show());
 		Assert.True(Attacker(4).transform.position.x < attacker - 1f);
 		Assert.True(Unit("Swordman").transform.position.x > soldier + 1f);
+		Assert.Null(Unit("PunjiTraps"));
 		EngineHost.KeyEscape();
 		Assert.Contains(Text("Pause"), Game.Show());
 		Game.Tap("exit_button");
@@ -201,6 +211,27 @@ public class HudTests
 		Assert.DoesNotContain("levelUp_button", Game.Show());
 		Assert.Contains(Text("Exp : 0"), Game.Show());
 		Assert.True(Unit("Swordman").transform.position.x > soldier + 1f);
+	}
+
+	[Fact]
+	public void AWindowTappedAgainWhileItSlidesOutStaysShutAndTheBattleGoesOn()
+	{
+		Battle();
+		foreach (string[] window in new[] { new[] { "upgrade_button", "upBack_button" }, new[] { "inventory_button", "invBack_button" } }) {
+			Game.Tap(window[0]);
+			EngineHost.Wait(1f);
+			Game.Tap(window[1]);
+			Game.Tap(window[0]);
+			EngineHost.Wait(1f);
+			Assert.DoesNotContain("button: " + window[1], Game.Show());
+			Game.Tap("pause_button");
+			Assert.Contains(Text("Pause"), Game.Show());
+			Game.Tap("resume_button");
+			Game.Tap(window[0]);
+			Assert.Contains("button: " + window[1], Game.Show());
+			Game.Tap(window[1]);
+			EngineHost.Wait(1f);
+		}
 	}
 
 	[Fact]

@@ -140,6 +140,11 @@ namespace Holoville.HOTween
 			return tweener;
 		}
 
+		public static bool IsTweening(object p_target)
+		{
+			return tweens.Exists(tweener => tweener.target == p_target);
+		}
+
 		// Runs once a frame: a tween whose target was destroyed is dropped silently.
 		static void Update()
 		{
