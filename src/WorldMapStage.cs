@@ -386,7 +386,7 @@ public class WorldMapStage : Mz_BaseScene
         base.OnInput(nameInput);
 
         // Input goes to the manual only while its window is shown.
-        if (manualUI_anchor.activeSelf)
+        if (curSceneState == SceneState.manual)
         {
             ManualManager.GetInstance.ReceiveMessage(nameInput);
         }

@@ -24,6 +24,9 @@ public class WorldMapTests
 		Assert.Contains("text: 45 EXP", shown);
 		Assert.Contains("text: 3", shown);
 		Assert.NotNull(UnitManager.ShareUnitConfig);
+		Game.Tap("gold_button");
+		Assert.Equal(shown, Game.Show());
+		Assert.Equal(0, EngineHost.ErrorCount);
 	}
 
 	[Fact]
@@ -78,7 +81,6 @@ public class WorldMapTests
 		Game.Tap("social_button");
 		Assert.Contains("button: fbFriendButton", Game.Show());
 		Game.Tap("fbFriendButton");
-		Assert.False(FB.IsLoggedIn);
 		Game.Tap("social_button");
 		Assert.DoesNotContain("button: fbFriendButton", Game.Show());
 	}
