@@ -191,7 +191,7 @@ public class SkillTests : IDisposable
 		EngineHost.Frame();
 		float before = paladin.stat.hp;
 		Game.Tap("Skill_0");
-		Assert.InRange(paladin.stat.hp - before, 300, 305);
+		Assert.InRange(paladin.stat.hp - before, 300, 306);
 		Assert.Equal(new float[] { 600, 0 }, HP(bishop, hunter));
 		Assert.NotNull(Effect(paladin, "AllHealEffect"));
 		Assert.Null(Effect(hunter, "AllHealEffect"));
@@ -199,7 +199,7 @@ public class SkillTests : IDisposable
 		Assert.Null(Effect(paladin, "AllHealEffect"));
 		before = paladin.stat.hp;
 		Game.Tap("Skill_1");
-		Assert.InRange(paladin.stat.hp - before, 100, 105);
+		Assert.InRange(paladin.stat.hp - before, 100, 106);
 		Assert.Equal(new[] { 8f, 9f, 1f }, new[] { bishop.stat.defense, paladin.stat.defense, hunter.stat.defense });
 		EngineHost.Wait(7.7f);
 		Assert.Equal(8f, bishop.stat.defense);

@@ -20,6 +20,8 @@ public class TeamTests
 	{
 		OpenSelectHero();
 		SaveManager.GetInstance.gold = gold;
+		// Greyed until the box is full: the tap neither leaves nor turns the carousel.
+		Game.Tap("play_button");
 		DragIn("Paladin");
 		DragIn("Hunter");
 		DragIn("Bishop");

@@ -369,6 +369,7 @@ namespace UnityEngine
 			var g = FindTarget(name);
 			if (g == null) return "no active object called " + name;
 			Press(g, ScreenPointOf(g));
+			Frame(); // a click holds the button for a frame at least
 			Release(true);
 			RunFrames(3);
 			return null;
