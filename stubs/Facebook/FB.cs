@@ -1,6 +1,5 @@
 // Stand-in for the Facebook SDK: a sign-in service that initialises but never logs in.
 public delegate void InitDelegate();
-public delegate void HideUnityDelegate(bool isUnityShown);
 public delegate void FacebookDelegate(FBResult result);
 
 public class FBResult
@@ -15,7 +14,7 @@ public static class FB
 {
 	public static bool IsLoggedIn { get { return false; } }
 
-	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
+	public static void Init(InitDelegate onInitComplete)
 	{
 		if (onInitComplete != null) onInitComplete();
 	}

@@ -12,12 +12,11 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static float fixedDeltaTime = 0.02f;
-		public static float timeScale = 1f;
 		public static int frameCount { get; private set; }
 		internal static void Advance(float dt)
 		{
 			frameCount++;
-			deltaTime = dt * timeScale;
+			deltaTime = dt;
 			time += deltaTime;
 			timeSinceLevelLoad += deltaTime;
 		}
@@ -26,7 +25,6 @@ namespace UnityEngine
 			deltaTime = time = timeSinceLevelLoad = 0f;
 			frameCount = 0;
 			fixedDeltaTime = 0.02f;
-			timeScale = 1f;
 		}
 	}
 
@@ -126,7 +124,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		public static string FilePath = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.json");
-		class Store { public Dictionary<string, int> ints { get; set; } = new(); public Dictionary<string, float> floats { get; set; } = new(); public Dictionary<string, string> strings { get; set; } = new(); }
+		class Store { public Dictionary<string, int> ints { get; set; } = new(); public Dictionary<string, string> strings { get; set; } = new(); }
 		static Store store;
 		static string loadedFrom;
 		static Store S {
@@ -142,7 +140,7 @@ namespace UnityEngine
 		static void Put<T>(Dictionary<string, T> d, string key, T v)
 		{
 			var s = S;
-			s.ints.Remove(key); s.floats.Remove(key); s.strings.Remove(key);
+			s.ints.Remove(key); s.strings.Remove(key);
 			d[key] = v;
 			Write();
 		}
@@ -152,7 +150,7 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) { int v; return S.ints.TryGetValue(key, out v) ? v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { string v; return S.strings.TryGetValue(key, out v) ? v : defaultValue; }
-		public static bool HasKey(string key) { var s = S; return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key); }
+		public static bool HasKey(string key) { var s = S; return s.ints.ContainsKey(key) || s.strings.ContainsKey(key); }
 		public static void DeleteAll() { store = new Store(); loadedFrom = FilePath; Write(); }
 		public static void Save() { if (S != null) Write(); }
 	}
