@@ -86,8 +86,8 @@ public class ShovelCard : DragableObject {
 
 				if(_isDropObject) {
 					if(!isEmpty) {
-						// Only a trap or wall holds a tile, one a tile, so a single unit matches
-						// and subscribes once; soldiers hold none.
+						// Only traps and walls hold tiles, one to a tile, so one unit matches and
+						// the handler is subscribed once; soldiers hold no tile.
 						foreach(MonsterBeh item in UnitManager.GetInstance.list_ofUnits) {
 							if(item.stat.unitType != Status.UnitType.soldier && item.tileArea.x == area.x && item.tileArea.y == area.y) {
 								destroyItem = item;
