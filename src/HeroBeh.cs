@@ -391,6 +391,7 @@ public class HeroBeh : Base_CharacterBeh {
 		iTween.Stop(gameObject);
 		animState = AnimationState.skill;
 		animationManager.PlayAnimationByName(_animationName, false);
+		animationManager.animationComplete_Event -= Handle_skeletonAnimated_attackComplete;
 		animationManager.animationComplete_Event += Handle_CastSkillComplete;
 	}
 
@@ -399,6 +400,7 @@ public class HeroBeh : Base_CharacterBeh {
 		iTween.Stop(gameObject);
 		animState = AnimationState.skill;
 		animationManager.PlayAnimationByName(_animationName, false, _speed);
+		animationManager.animationComplete_Event -= Handle_skeletonAnimated_attackComplete;
 		animationManager.animationComplete_Event += Handle_CastSkillComplete;
 	}
 
@@ -640,6 +642,7 @@ public class HeroBeh : Base_CharacterBeh {
 	/// Raises maxHP but not current hp, so the hero does not heal on level-up.
 	/// </summary>
 	internal override void LevelUP() {
+		float regen = stat.regen;
 		++stat.level;
 
 		if (stat.attributes == Status.Attributes.Strength) {
@@ -663,6 +666,8 @@ public class HeroBeh : Base_CharacterBeh {
 			stat.maxHP += 120;
 			stat.regen += 0.3f;
 		}
+		// The spring check rebuilds regen from the base, so the base takes the gain too.
+		previousRegen += stat.regen - regen;
 	}
 
 	/// <summary>

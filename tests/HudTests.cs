@@ -211,6 +211,9 @@ public class HudTests
 		Assert.DoesNotContain("levelUp_button", Game.Show());
 		Assert.Contains(Text("Exp : 0"), Game.Show());
 		Assert.True(Unit("Swordman").transform.position.x > soldier + 1f);
+		// The Hunter's level-up regen (0.3) outlasts the spring checks that follow: 1 + 25 + 0.3.
+		EngineHost.Wait(1.2f);
+		Assert.Equal(26.3f, Hero(0).stat.regen, 3);
 	}
 
 	[Fact]
