@@ -193,7 +193,7 @@ public class MonsterBeh : Base_CharacterBeh
 		else if (animationManager.spineAnim) {
 			// Spine mirroring flips the x scale and also negates the effect offset's x, so bullets
 			// spawn on the side the body faces.
-			if (flip) {
+			if (myFlip) {
 				animationManager.animation_data_obj.transform.localScale = new Vector3(animationManager.original_animationScale.x * -1,
 					animationManager.original_animationScale.y,animationManager.original_animationScale.z);
 				gameEffect_transform.localPosition = new Vector3(-stat.attackEffectPos.x,stat.attackEffectPos.y,stat.attackEffectPos.z);
@@ -485,6 +485,7 @@ public class MonsterBeh : Base_CharacterBeh
 			}else {
 				//--------------------------------------- trap deal dmg directly
 				if (stat.unitType == Status.UnitType.trap) BridgeAttackEnemyEffect();
+				else if (stat.unitType == Status.UnitType.untrap && targetEnemy.stat.unitType == Status.UnitType.trap) targetEnemy.UnTrap();
 				// unit deal dmg directly
 				else targetEnemy.ReceiveDamage(stat.attack);
 				Idle();

@@ -296,9 +296,13 @@ public class BattleTests
 		WaitUntil(12.5f);
 		MonsterBeh goblin = Monster(0), orc = Monster(1), archer = Monster(2);
 		Assert.Equal(new[] { 1.5f, 1.5f, 1f }, new[] { goblin.stat.walkSpeed, archer.stat.walkSpeed, orc.stat.walkSpeed });
+		// The trap's art faces the Orc: as it comes, then mirrored once it has passed.
+		Transform art = mud.GetComponent<CharacterAnimationManager>().animation_data_obj.transform;
+		Assert.True(art.localScale.x > 0);
 		WaitUntil(18.5f);
 		Assert.Equal(0.5f, orc.stat.walkSpeed);
 		Assert.True(orc.transform.position.x < mud.transform.position.x);
+		Assert.True(art.localScale.x < 0);
 		Assert.Equal(500f, mud.stat.hp);
 		Assert.Equal(0, EngineHost.ErrorCount);
 	}
