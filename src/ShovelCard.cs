@@ -70,7 +70,7 @@ public class ShovelCard : DragableObject {
 		Ray displayRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit displayHit;
 
-		if(Physics.Raycast(displayRay, out displayHit, float.PositiveInfinity, LayerMask.NameToLayer("GUI"))) {
+		if(Physics.Raycast(displayRay, out displayHit, float.PositiveInfinity, 1 << OrthographicTilemapEngine.TILE_LAYER)) {
 			if(displayHit.collider.tag == "WalkingTable") {
 				// Grid colliders are named "x:y", for example "3:5" gives tile x 3, y 5; a name
 				// without a colon throws on parse.
