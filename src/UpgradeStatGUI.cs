@@ -229,6 +229,7 @@ public class UpgradeStatGUI : MonoBehaviour {
 						}
 						
 						lastPos = Vector3.zero;
+						currentPos = clickPos;
 					}
 					else if(touch.phase == TouchPhase.Moved) {
 						if(_isTouchCard) {
