@@ -334,6 +334,7 @@ using JsonFx.Json;
 		/// is unlocked.
 		/// </summary>
 		IEnumerator LoadUnlockedCardFormLocalSave(){
+			unlockUnitCards_list.Clear();
 			string[] str_array = JsonReader.Deserialize<string[]>(SaveManager.GetInstance.teamData.unlockedHelperCard_List);
 			Debug.Log("unlockedHelperCard_List: " + SaveManager.GetInstance.teamData.unlockedHelperCard_List);
 			if(str_array != null){
@@ -589,6 +590,7 @@ using JsonFx.Json;
 				// touch on not card object.
 				else{
 					if(Input.GetMouseButtonUp(0)){
+						_isTouchCard = false;
 						if(cardsTransform.position.x > 5f || cardsTransform.position.x < (-5f * remainMovecard)){
 							Vector3 comparePos = Vector3.zero;
 							if(cardsTransform.position.x > 5){
@@ -726,16 +728,16 @@ using JsonFx.Json;
 			range_textmesh.text = "Range : " + HeroesManager.SharedHeroConfig.dict_heroStat[_name].rangeType;
 			range_textmesh.Commit();
 			
-			// Each handler removes itself when fired, so one subscription serves one click.
-			// ReceiveMessage removes any earlier pair before these are attached.
+			// The earlier pair is removed before the new one is attached, so each button keeps one
+			// handler, for the hero shown, and serves every click.
+			skill1_button.clickEvent -= skill1_button_click_event;
+			skill2_button.clickEvent -= skill2_button_click_event;
 			skill1_button_click_event = (sender, e)=>{
-				skill1_button.clickEvent -= skill1_button_click_event;
 				ActiveSkillDescriptionWindow(_name, 0);
 			};
 			skill1_button.sprite.SetSprite(HeroesManager.SharedHeroConfig.dict_heroAbility[_name].skills_name[0]);
 			
 			skill2_button_click_event = (sender, e)=>{
-				skill2_button.clickEvent -= skill2_button_click_event;
 				ActiveSkillDescriptionWindow(_name, 1);
 			};
 			skill2_button.sprite.SetSprite(HeroesManager.SharedHeroConfig.dict_heroAbility[_name].skills_name[1]);
@@ -826,6 +828,7 @@ using JsonFx.Json;
 		void ActiveSkillDescriptionWindow(string _currentHero, int _id){
 			skillWindowGroup.SetActive(true);
 			
+			closeSkillWindow_button.clickEvent -= closeSkillWindow_button_click_event;
 			closeSkillWindow_button_click_event = (sender, e) =>{
 				closeSkillWindow_button.clickEvent -= closeSkillWindow_button_click_event;
 				skillWindowGroup.SetActive(false);
@@ -888,9 +891,11 @@ using JsonFx.Json;
 					
 					SyncCharacterIcon();
 					
+					closeLevelUpWindowButton.clickEvent -= CloseLevelUpWindowButton_click_event;
 					closeLevelUpWindowButton.clickEvent += CloseLevelUpWindowButton_click_event;
 					
 					CheckedCanEnableLevelUpButton();
+					upgradeButton.clickEvent -= UpgradeButton_clickEvent;
 					upgradeButton.clickEvent += UpgradeButton_clickEvent;
 					
 				};

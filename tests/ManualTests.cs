@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,13 @@ public class ManualTests
 	static int Count(string text, string part)
 	{
 		return text.Split(part).Length - 1;
+	}
+
+	static int Handlers(string button)
+	{
+		FieldInfo field = typeof(Mz_GuiButtonBeh).GetField("clickEvent", BindingFlags.Instance | BindingFlags.NonPublic);
+		System.Delegate handler = (System.Delegate)field.GetValue(GameObject.Find(button).GetComponent<Mz_GuiButtonBeh>());
+		return handler == null ? 0 : handler.GetInvocationList().Length;
 	}
 
 	[Fact]
@@ -48,6 +56,26 @@ public class ManualTests
 		Assert.Contains("text: Cooldown: 15 Sec", shown);
 		Game.Tap("closeSkillWindow_button");
 		Assert.DoesNotContain("Cooldown", Game.Show());
+		Game.Tap("skill1_button");
+		Assert.Contains("text: Cooldown: 15 Sec", Game.Show());
+		Assert.Equal(0, EngineHost.ErrorCount);
+	}
+
+	[Fact]
+	public void AnUpgradeOrASwitchLeavesOneHandlerOnEachSkillButton()
+	{
+		OpenManual(1000);
+		Game.Tap("Hunter");
+		Game.Tap("levelUpButton");
+		EngineHost.Wait(1f);
+		Game.Tap("upgradeButton");
+		Game.Tap("closeLevelUpWindowButton");
+		EngineHost.Wait(1f);
+		Assert.Equal(1, Handlers("skill1_button"));
+		Game.Tap("Witch");
+		Assert.Equal(1, Handlers("skill2_button"));
+		Game.Tap("skill1_button");
+		Assert.Contains("text: Damage: 450", Game.Show());
 	}
 
 	[Fact]
@@ -67,6 +95,7 @@ public class ManualTests
 	{
 		OpenManual(1000);
 		Game.Tap("Hunter");
+		Game.Tap("levelUpButton");
 		Game.Tap("levelUpButton");
 		EngineHost.Wait(1f);
 		Game.Tap("upgradeButton");
