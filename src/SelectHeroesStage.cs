@@ -124,6 +124,7 @@ public class SelectHeroesStage : Mz_BaseScene {
 	/// </summary>
 	private void AssignUnSelectHeroesDict (ref List<string> _selectedHeroDict)
 	{
+		unSelectedHeroes_list.Clear ();
 		for (int i=0; i<HeroesManager.AllHeroNames_List.Count; i++) {
 			if (!_selectedHeroDict.Contains (HeroesManager.AllHeroNames_List[i])){
 				unSelectedHeroes_list.Add (HeroesManager.AllHeroNames_List[i]);
@@ -179,6 +180,7 @@ public class SelectHeroesStage : Mz_BaseScene {
 				
 				if (touch.phase == TouchPhase.Began) {
 					originalPos = touch.position;
+					currentMousePos = originalPos;
 				}
 				
 				if (touch.phase == TouchPhase.Moved) {
