@@ -78,6 +78,7 @@ public class SelectHelperStage : Mz_BaseScene {
 	
 	public GameObject  	unlockCardWindowUI;
 	System.EventHandler  buyCard_event;
+	System.EventHandler  cancelCard_event;
 	
 	void Start() {
 		AdMob_androidPlugin.ShowBannerView ();
@@ -277,6 +278,7 @@ public class SelectHelperStage : Mz_BaseScene {
 			return;
 		}
 		
+		currentPage = Mathf.RoundToInt(cards_transform.localPosition.x / -20.8f);
 		// currentPage stays within 0 .. amountCardPages-1, which is 0 or 1.
 		if(currentPage < amountCardPages-1 ){
 			currentPage+=1;
@@ -290,6 +292,7 @@ public class SelectHelperStage : Mz_BaseScene {
 			return;
 		}
 		
+		currentPage = Mathf.RoundToInt(cards_transform.localPosition.x / -20.8f);
 		if(currentPage>0){
 			currentPage-=1;
 			MoveLeft();
@@ -301,7 +304,7 @@ public class SelectHelperStage : Mz_BaseScene {
 		Vector3 _pos = cards_transform.localPosition;
 		
 		HOTween.To(cards_transform, 1.0f,
-			new TweenParms().Prop("localPosition", new Vector3(_pos.x + 20.8f, _pos.y, _pos.z))
+			new TweenParms().Prop("localPosition", new Vector3(-20.8f * currentPage, _pos.y, _pos.z))
 			.Ease(EaseType.EaseInOutSine)
 			.OnComplete( ()=>{ _onMovingCard=false;} ) 
 		);
@@ -314,7 +317,7 @@ public class SelectHelperStage : Mz_BaseScene {
 	{
 		Vector3 _pos = cards_transform.localPosition;
 		HOTween.To(cards_transform, 1.0f,
-			new TweenParms().Prop("localPosition", new Vector3(_pos.x + -20.8f, _pos.y, _pos.z))
+			new TweenParms().Prop("localPosition", new Vector3(-20.8f * currentPage, _pos.y, _pos.z))
 			.Ease(EaseType.EaseInOutSine)
 			.OnComplete( ()=>{ _onMovingCard=false;} ) 
 		);
@@ -328,15 +331,18 @@ public class SelectHelperStage : Mz_BaseScene {
 		confirmationTextmesh.Commit();
 		
 		//---- cancel button
-		cancel_button.clickEvent += delegate {
+		cancel_button.clickEvent -= cancelCard_event;
+		cancelCard_event = delegate {
 			buy_button.clickEvent -= buyCard_event;
 			unlockCardWindowUI.SetActive(false);
 		};
+		cancel_button.clickEvent += cancelCard_event;
 		
 		// With too little gold the buy button stays grey and its collider is off, so no purchase
 		// handler is attached.
 		if(SaveManager.GetInstance.gold >= unlockCardPrices_Dict[_name]){
 			
+			buy_button.clickEvent -= buyCard_event;
 			buyCard_event = delegate {
 				// The handler unhooks itself first, so one confirmation buys the card only once.
 				buy_button.clickEvent -= buyCard_event;
@@ -569,6 +575,7 @@ public class SelectHelperStage : Mz_BaseScene {
 		// Comfirmation button
 		if(SaveManager.GetInstance.gold >= price){
 			
+			confirmPurchaseBT.clickEvent -= confirmPurchaseBT_clickEvent;
 			confirmPurchaseBT_clickEvent = delegate {
 				// Unhooking here keeps a later window opening from running this purchase again.
 				confirmPurchaseBT.clickEvent -= confirmPurchaseBT_clickEvent;
@@ -593,6 +600,7 @@ public class SelectHelperStage : Mz_BaseScene {
 		}
 		
 		// Cancel button
+		cancelPurchaseBT.clickEvent -= cancelPurchaseBT_clickEvent;
 		cancelPurchaseBT_clickEvent = delegate {
 			cancelPurchaseBT.clickEvent -= cancelPurchaseBT_clickEvent;
 			

@@ -90,6 +90,21 @@ public class TeamTests
 	}
 
 	[Fact]
+	public void AfterADragTheArrowsKeepToThePages()
+	{
+		OpenSelectHelper(0);
+		Transform cards = SelectHelperStage.GetInstance.cards_transform;
+		Game.Drag("left_button", "right_button");
+		EngineHost.Wait(1f);
+		Game.Tap("right_button");
+		EngineHost.Wait(1.5f);
+		Assert.Equal(-20.8f, cards.localPosition.x, 2);
+		Game.Tap("left_button");
+		EngineHost.Wait(1.5f);
+		Assert.Equal(0f, cards.localPosition.x, 2);
+	}
+
+	[Fact]
 	public void UnlockingAHelperNeedsEnoughGold()
 	{
 		OpenSelectHelper(100);
@@ -99,8 +114,10 @@ public class TeamTests
 		Game.Tap("cancel_button");
 		SaveManager.GetInstance.gold = 100000;
 		Game.Tap("Bowman/Unlock_BT");
+		Game.Tap("Bowman/Unlock_BT");
 		Game.Tap("buy_button");
 		Assert.True(SaveManager.GetInstance.gold < 100000);
+		Assert.Equal(99300, SaveManager.GetInstance.gold);
 		Assert.Contains("Bowman", PlayerPrefs.GetString("unlockedHelperCard_List"));
 	}
 
@@ -108,6 +125,7 @@ public class TeamTests
 	public void BuyingACardSlotSpendsGold()
 	{
 		OpenSelectHelper(6000);
+		Game.Tap("first");
 		Game.Tap("first");
 		Game.Tap("confirmSlot_button");
 		Assert.Equal(1000, SaveManager.GetInstance.gold);
