@@ -325,6 +325,8 @@ public class WorldMapStage : Mz_BaseScene
 
         // Both handlers remove both subscriptions, so whichever button closes the window leaves
         // neither handler attached.
+        enterBattleButton.clickEvent -= Handle_EnterBattleButtonclick_event;
+        cancelButton.clickEvent -= Handle_CancelButtonclick_event;
         enterBattleButton.clickEvent += Handle_EnterBattleButtonclick_event;
         cancelButton.clickEvent += Handle_CancelButtonclick_event;
 
@@ -378,6 +380,7 @@ public class WorldMapStage : Mz_BaseScene
             Team_button = Team_button_tf.GetComponent<Mz_GuiButtonBeh>();
         }
 
+        Team_button.clickEvent -= Handle_TeamButtonClickEvent;
         Team_button.clickEvent += Handle_TeamButtonClickEvent;
     }
 
