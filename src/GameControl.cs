@@ -291,9 +291,9 @@ public class GameControl : MonoBehaviour
     {
         if (currentSelectedItem >= 0)
         {
-            // The inventory index is the slot plus nine per earlier bag. For example, slot 2 in
-            // bag 3 gives 2 + 18 = 20.
-            InventoryItem item = currentChar.inventory[currentSelectedItem + (currentBag - 1) * 9];
+            // The bags show potions only, so the index counts potions: the slot plus nine per
+            // earlier bag. For example, slot 2 in bag 3 gives the potion at 2 + 18 = 20.
+            InventoryItem item = currentChar.inventory.FindAll(inv => inv is Potion)[currentSelectedItem + (currentBag - 1) * 9];
             Potion potion = item as Potion;
             // The effect is applied before the item is removed, using the potion's own function
             // name and amount.
@@ -449,16 +449,17 @@ public class GameControl : MonoBehaviour
         }
 
         int itemIdx = slot + (currentBag - 1) * 9;
-        // A slot past the end of the inventory leaves nothing selected, so Use cannot reach a
-        // missing item.
-        if (itemIdx < currentChar.inventory.Count)
+        List<InventoryItem> potions = currentChar.inventory.FindAll(inv => inv is Potion);
+        // A slot past the last potion leaves nothing selected, so Use cannot reach a missing
+        // item.
+        if (itemIdx < potions.Count)
         {
             currentSelectedItem = slot;
             i_slot_button[slot].sprite.SetSprite("Slot_icon");
 
             //send description to message box
-            messages.AddMessage(currentChar.inventory[itemIdx].fullName + " : \r\n" +
-                                currentChar.inventory[itemIdx].description,
+            messages.AddMessage(potions[itemIdx].fullName + " : \r\n" +
+                                potions[itemIdx].description,
                                 6);
 
         }
@@ -490,8 +491,10 @@ public class GameControl : MonoBehaviour
                     {
                         clickPos = Vector3.zero;
                     }
-                    // Resets the end point so a stale value from the previous swipe is not reused.
+                    // Resets the end point so a stale value from the previous swipe is not reused,
+                    // and starts the drag at the press, so a release without a move moves nothing.
                     lastPos = Vector3.zero;
+                    currentPos = clickPos;
                 }
                 else if (Input.GetMouseButton(0) == true)
                 {
@@ -504,7 +507,7 @@ public class GameControl : MonoBehaviour
                 {
                     _isTouchCard = false;
                     // The last drag position becomes the end point of the swipe. Without any drag
-                    // movement it is zero.
+                    // movement it is the press position.
                     lastPos = currentPos;
                     currentPos = Vector3.zero;
                     MoveCard();
@@ -531,6 +534,7 @@ public class GameControl : MonoBehaviour
                             clickPos = Vector3.zero;
                         }
                         lastPos = Vector3.zero;
+                        currentPos = clickPos;
                     }
                     else if (touch.phase == TouchPhase.Moved)
                     {

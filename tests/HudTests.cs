@@ -262,6 +262,23 @@ public class HudTests
 	}
 
 	[Fact]
+	public void TheInventorysSlotsAndUseTakeTheShownPotionAndAPlainClickKeepsTheCard()
+	{
+		Battle();
+		SaveManager.GetInstance.itemDataDict = "[\"Sword_S\",\"Herb_S\"]";
+		Game.Tap("inventory_button");
+		Game.Tap("slot_1");
+		Assert.Contains("label: Small Herb", Game.Show());
+		Hero(0).stat.hp = 100;
+		Game.Tap("use_button");
+		Assert.Equal(200, Hero(0).stat.hp);
+		Assert.Equal("[\"Sword_S\"]", PlayerPrefs.GetString("itemDataDict"));
+		EngineHost.MouseDown(Camera.main.WorldToScreenPoint(GameObject.Find("invCard_0").collider.bounds.center));
+		EngineHost.MouseUp();
+		Assert.Contains(Text("Hp : 200"), Game.Show());
+	}
+
+	[Fact]
 	public void TilesHoldOneTrapWhileSoldiersShare()
 	{
 		Battle();
