@@ -234,7 +234,7 @@ public class ShopControl : MonoBehaviour {
                 int itemPrice = npcChar.inventory[npcSelectedItem - 1].price;
                 string itemName = npcChar.inventory[npcSelectedItem - 1].name;
 
-                if (totalGold > itemPrice)
+                if (totalGold >= itemPrice)
                 {
                     InventoryItem item = inventoryControl.FindItem(itemName);
                     currentChar.AddItem(item, true);
@@ -256,10 +256,11 @@ public class ShopControl : MonoBehaviour {
         else if (buysell_textmesh.text == "Sell")
         {
             int sellIndex = currentSelectedItem + ((currentBag - 1) * 9);
-            if (currentChar.inventory.Count > 0 && currentSelectedItem >= 0 && sellIndex < currentChar.inventory.Count)
+            List<InventoryItem> potions = currentChar.inventory.FindAll(inv => inv is Potion);
+            if (currentChar.inventory.Count > 0 && currentSelectedItem >= 0 && sellIndex < potions.Count)
             {
-                int itemPrice = currentChar.inventory[sellIndex].price / 2;
-                InventoryItem item = currentChar.inventory[sellIndex];
+                int itemPrice = potions[sellIndex].price / 2;
+                InventoryItem item = potions[sellIndex];
                 currentChar.RemoveItem(item);
                 foreach (InventoryItem inv in currentChar.inventory)
                 {
@@ -461,14 +462,15 @@ public class ShopControl : MonoBehaviour {
         int p = 0;
 		string s = string.Empty;
 		int index = slot + ((currentBag - 1) * 9);
-        if (index < currentChar.inventory.Count)
+		List<InventoryItem> potions = currentChar.inventory.FindAll(item => item is Potion);
+        if (index < potions.Count)
         {
             currentSelectedItem = slot;
-            p = currentChar.inventory[index].price;
+            p = potions[index].price;
 			i_slot_button[slot].sprite.SetSprite("Slot_icon");
-			s = currentChar.inventory[index].fullName;
+			s = potions[index].fullName;
 			item_preview.SetSprite(s);
-			var inv = currentChar.inventory[index];
+			var inv = potions[index];
 			AddMessage(inv.fullName + " : \r\n" + inv.description);
         }
 

@@ -3,10 +3,11 @@ using Xunit;
 
 public class ShopTests
 {
-	static ShopControl OpenShop(int gold)
+	static ShopControl OpenShop(int gold, string items = "")
 	{
 		Game.Start();
 		SaveManager.GetInstance.gold = gold;
+		SaveManager.GetInstance.itemDataDict = items;
 		SaveManager.GetInstance.Save();
 		Game.Tap("play_button");
 		Game.Tap("shop_button");
@@ -65,6 +66,17 @@ public class ShopTests
 		Assert.Contains("text: Gold : 875", Game.Show());
 		Assert.Empty(shop.currentChar.inventory);
 		Assert.Equal(875, PlayerPrefs.GetInt("gold"));
+	}
+
+	[Fact]
+	public void TheBagsHoldPotionsOnlyAndASlotSellsThePotionItShows()
+	{
+		OpenShop(0, "[\"Sword_S\",\"Soul_M\"]");
+		Game.Tap("i_slot1");
+		Assert.Contains("text: Price : 125", Game.Show());
+		Game.Tap("buysell_button");
+		Assert.Equal(125, PlayerPrefs.GetInt("gold"));
+		Assert.Equal("[\"Sword_S\"]", PlayerPrefs.GetString("itemDataDict"));
 	}
 
 	[Fact]
