@@ -16,7 +16,7 @@ public class InventoryControl{
         if (weapons == null)
         {
             Debug.Log("No weapons file Found");
-            return;
+            weapons = new Hashtable();
         }
 
         var values = weapons.Values;
@@ -31,7 +31,7 @@ public class InventoryControl{
         if (armors == null)
         {
             Debug.Log("No armor file Found");
-            return;
+            armors = new Hashtable();
         }
 
         values = armors.Values;

@@ -52,6 +52,7 @@ public class PotionSaver
 		if(item.icon != null)	saver.iconName = item.icon.name;
 		saver.stackable = item.stackable;
 		saver.maxStack = item.maxStack;
+		saver.reqLevel = item.reqLevel;
 		saver.classRestriction = item.classRestriction;
 		saver.reqStrength = item.reqStrength;
 		saver.reqAgility = item.reqAgility;

@@ -63,6 +63,7 @@ public class ArmorSaver
         }
         tempItem.stackable = item.stackable;
         tempItem.maxStack = item.maxStack;
+        tempItem.reqLevel = item.reqLevel;
         tempItem.classRestriction = item.classRestriction;
         tempItem.reqStrength = item.reqStrength;
         tempItem.reqAgility = item.reqAgility;
@@ -104,6 +105,8 @@ public static class BinarySaver
             string resourceName = fileName.Substring(start, fileName.LastIndexOf('.') - start);
             Debug.Log(resourceName);
             TextAsset asset = Resources.Load("Setting/" + resourceName) as TextAsset;
+            if (asset == null)
+                return null;
             using (MemoryStream ms = new MemoryStream(asset.bytes))
             {
                 BinaryFormatter bf = new BinaryFormatter();
