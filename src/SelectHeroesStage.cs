@@ -211,6 +211,7 @@ public class SelectHeroesStage : Mz_BaseScene {
 
 			if (Input.GetMouseButtonDown (0)) {
 				originalPos = mousePos;
+				currentMousePos = originalPos;
 				// Returning here keeps the press frame from also counting as a drag.
 				return;
 			}

@@ -197,6 +197,7 @@ public class UpgradeStatGUI : MonoBehaviour {
 					}
 					
 					lastPos = Vector3.zero;
+					currentPos = clickPos;
 				}
 				else if(Input.GetMouseButton(0)) {
 					if(_isTouchCard) {

@@ -189,6 +189,10 @@ public class HudTests
 		string shown = Game.Show();
 		foreach (string line in new[] { "Exp:400", "Level : 1 / 30", "MaxHp : 400", "Require Exp : 250" })
 			Assert.Contains(Text(line), shown);
+		// A quick click on a card, press and release in two frames, turns nothing.
+		EngineHost.MouseDown(Camera.main.WorldToScreenPoint(GameObject.Find("upCard_0").collider.bounds.center));
+		EngineHost.MouseUp();
+		Assert.Contains(Text("MaxHp : 400"), Game.Show());
 		Game.Tap("upRight_button");
 		Assert.Contains(Text("MaxHp : 500"), Game.Show());
 		Game.Tap("upLeft_button");

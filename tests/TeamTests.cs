@@ -87,6 +87,11 @@ public class TeamTests
 				Assert.NotEqual(start, paladin.position);
 		}
 		Assert.Equal(start.x, paladin.position.x, 2);
+		// A quick click, press and release in two frames, turns nothing.
+		EngineHost.MouseDown(new Vector3(Screen.width / 2f, 10f, 0f));
+		EngineHost.MouseUp();
+		EngineHost.Wait(1f);
+		Assert.Equal(start.x, paladin.position.x, 2);
 	}
 
 	[Fact]
