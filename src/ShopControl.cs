@@ -349,7 +349,7 @@ public class ShopControl : MonoBehaviour {
     {
         if (currentSelectedItem >= 0)
         {
-            InventoryItem item = currentChar.inventory[currentSelectedItem + ((currentBag - 1) * 9)];
+            InventoryItem item = currentChar.inventory.FindAll(inv => inv is Potion)[currentSelectedItem + ((currentBag - 1) * 9)];
             Potion p = item as Potion;
 
             currentChar.RemoveItem(item);
