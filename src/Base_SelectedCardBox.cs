@@ -14,7 +14,7 @@ public class Base_SelectedCardBox : MonoBehaviour {
 				// Needs an object tagged "SelectedCardBox" in the scene; the instance is cached
 				// after the first lookup.
 				var go = GameObject.FindGameObjectWithTag("SelectedCardBox");
-				instance = go.GetComponent<Base_SelectedCardBox>() as Base_SelectedCardBox;
+				instance = go.GetComponent<Base_SelectedCardBox>();
 			}
 			return instance;
 		}

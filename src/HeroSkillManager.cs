@@ -42,8 +42,8 @@ public class HeroSkillManager:MonoBehaviour,ISkillEffectManager {
 		this.audioSource=GetComponent<AudioSource>();
 		audioSource.volume=0.4f;
 		
-		Transform skill1_iconAnchor=HeroesManager.Get_Instance.topRight_anchor.Find(string.Format("Skill_0"));
-		Transform skill2_iconAnchor=HeroesManager.Get_Instance.topRight_anchor.Find(string.Format("Skill_1"));
+		Transform skill1_iconAnchor=HeroesManager.Get_Instance.topRight_anchor.Find("Skill_0");
+		Transform skill2_iconAnchor=HeroesManager.Get_Instance.topRight_anchor.Find("Skill_1");
 		
 		this.skill1_icon=skill1_iconAnchor.GetComponent<Mz_GuiButtonBeh>();
 		this.skill2_icon=skill2_iconAnchor.GetComponent<Mz_GuiButtonBeh>();
@@ -62,8 +62,8 @@ public class HeroSkillManager:MonoBehaviour,ISkillEffectManager {
 		// These two Resources.Load calls overwrite whatever was assigned in the inspector. Both
 		// prefabs must exist under Resources/ParticleFX, or the heal effect methods later
 		// instantiate null.
-		allHealEffectParticle=Resources.Load(string.Format("ParticleFX/AllHealEffect"),typeof(GameObject))as GameObject;
-		Shield_Buff_effect=Resources.Load(string.Format("ParticleFX/ProtectionRing"),typeof(GameObject))as GameObject;
+		allHealEffectParticle=Resources.Load("ParticleFX/AllHealEffect",typeof(GameObject))as GameObject;
+		Shield_Buff_effect=Resources.Load("ParticleFX/ProtectionRing",typeof(GameObject))as GameObject;
 	}
 
 	

@@ -619,7 +619,7 @@ using JsonFx.Json;
 						if(touch.phase == TouchPhase.Began ){
 							if(hit.collider.tag == "Card"){
 								_isTouchCard = true;
-								clickPos = (Vector3)touch.position;
+								clickPos = touch.position;
 								oldCardsTransformPos = cardsTransform.position;
 							}
 							else clickPos = Vector3.zero;
@@ -628,7 +628,7 @@ using JsonFx.Json;
 				
 						else if(touch.phase == TouchPhase.Moved){
 							if(_isTouchCard){
-								currentPos = (Vector3)touch.position;
+								currentPos = touch.position;
 								Vector3 wClick = Camera.main.ScreenToWorldPoint(clickPos);
 								Vector3 wCurrent = Camera.main.ScreenToWorldPoint(currentPos);
 							

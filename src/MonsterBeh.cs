@@ -42,8 +42,8 @@ public class MonsterBeh : Base_CharacterBeh
 		worldTree.worldTreeBroken_event += base.Handle_worldTreeBroken_event;
 		
 		soul_tempObject =
-			(GameObject) Resources.Load("ParticleFX/VioletSoul", typeof(GameObject)) as GameObject;
-		coin_prefabs = (GameObject) Resources.Load("Stages/Coin", typeof(GameObject)) as GameObject;
+			Resources.Load("ParticleFX/VioletSoul", typeof(GameObject)) as GameObject;
+		coin_prefabs = Resources.Load("Stages/Coin", typeof(GameObject)) as GameObject;
 
 	}
 	

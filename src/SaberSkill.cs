@@ -62,7 +62,7 @@ public class SaberSkill : HeroSkillManager
 		};
 	
 		// This mirrors the slash for a left-facing hero. It is set once at spawn.
-		spriteAnimator.Sprite.FlipX = (heroBeh.flipState == HeroBeh.FlipState.isLeft) ? true : false;
+		spriteAnimator.Sprite.FlipX = heroBeh.flipState == HeroBeh.FlipState.isLeft;
 	}
 	
 	/// <summary>

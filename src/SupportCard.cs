@@ -100,11 +100,8 @@ public class SupportCard : DragableObject {
 	}
 
 	private bool CheckSoul() {
-		bool result = false;
 		// Affordable when souls are at least the cost; cost 0 is always affordable.
-		bool isAllowed = ( GUIManager.GetInstance.soulsScore >= cost ) ? true : false;
-		result = isAllowed;
-		return isAllowed;
+		return GUIManager.GetInstance.soulsScore >= cost;
 	}
 
 	/// <summary>

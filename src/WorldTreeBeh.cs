@@ -15,7 +15,7 @@ public class WorldTreeBeh : Base_CharacterBeh {
 				// Needs a scene object named "WorldTree"; if none exists the GetComponent call
 				// throws before the error log.
 				GameObject go = GameObject.Find("WorldTree");
-				instance = go.GetComponent<WorldTreeBeh>() as WorldTreeBeh;
+				instance = go.GetComponent<WorldTreeBeh>();
 				if(instance == null) {
 					Debug.LogError("worldTree : is null");
 				}
