@@ -55,7 +55,6 @@ public class MessageControl : MonoBehaviour {
                 return listMessage2.Time.CompareTo(listMessage1.Time);
             }
         );
-        float messageHeight = 25 * Mathf.Min(3, Messages.Count);
         messageWindowRect.x = Screen.width - messageWindowRect.width;
         messageWindowRect.y = Screen.height - 84;
         messageWindowRect.height = 84;

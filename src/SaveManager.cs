@@ -10,15 +10,9 @@ public sealed class AllowAllVersionDeserializationBinder : System.Runtime.Serial
     {
         if (!string.IsNullOrEmpty(assemblyName) && !string.IsNullOrEmpty(typeName))
         {
-            Type typeToDeserialize = null;
-
-            
             assemblyName = System.Reflection.Assembly.GetExecutingAssembly().FullName;
 
-            
-            typeToDeserialize = Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
-
-            return typeToDeserialize;
+            return Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
         }
 
         return null;

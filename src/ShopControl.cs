@@ -350,8 +350,6 @@ public class ShopControl : MonoBehaviour {
         if (currentSelectedItem >= 0)
         {
             InventoryItem item = currentChar.inventory.FindAll(inv => inv is Potion)[currentSelectedItem + ((currentBag - 1) * 9)];
-            Potion p = item as Potion;
-
             currentChar.RemoveItem(item);
             currentSelectedItem = -1;
             for (int i = 0; i < i_slot_button.Length; i++)
@@ -552,8 +550,6 @@ public class ShopControl : MonoBehaviour {
 						if (_isTouchCard)
 						{
 							currentPos = touch.position;
-							float scrSpeed = Time.deltaTime * Time.fixedDeltaTime * 30.0f;
-							Vector2 screenPosition = touch.deltaPosition;
 						}
                     }
 					else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
