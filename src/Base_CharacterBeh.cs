@@ -227,7 +227,7 @@ public class Base_CharacterBeh : MonoBehaviour
 		iTween.Stop(gameObject);
 	}
 
-	protected virtual void Handle_deadAnimationComplete(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
+	protected virtual void Handle_deadAnimationComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
 	{
 		animationManager.animatedSprite.AnimationCompleted -= Handle_deadAnimationComplete;
 	}

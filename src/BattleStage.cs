@@ -187,9 +187,9 @@ public class BattleStage : Mz_BaseScene {
 			// Adds one per frame whose gap passed one second, so ticks are at least a second
 			// apart. updatetime holds still while paused, so the first active frame after resume
 			// adds one at once.
-			float del = Time.timeSinceLevelLoad - updatetime;
+			float elapsed = Time.timeSinceLevelLoad - updatetime;
 			
-			if( del > 1f)
+			if( elapsed > 1f)
 			{
 				updatetime = Time.timeSinceLevelLoad;
 				gametime += 1;
@@ -254,11 +254,11 @@ public class BattleStage : Mz_BaseScene {
 		if( Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			// Pan speed scales with both frame time and fixed time step.
-			float xx = (500f) * Time.deltaTime*Time.fixedDeltaTime;
+			float panScale = (500f) * Time.deltaTime*Time.fixedDeltaTime;
 			
 			Vector2 touchDeltaPos = touch.deltaPosition;
 			
-			Camera.main.transform.Translate( -touchDeltaPos.x*xx, 0f, 0f);
+			Camera.main.transform.Translate( -touchDeltaPos.x*panScale, 0f, 0f);
 		}
 		else if( Application.isWebPlayer || Application.isEditor)
 		{

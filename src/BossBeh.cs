@@ -148,9 +148,9 @@ public class BossBeh : Base_CharacterBeh
 		SaveManager.GetInstance.monsterKills++;
 	}
 
-	protected override void Handle_deadAnimationComplete(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
+	protected override void Handle_deadAnimationComplete(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
 	{
-		base.Handle_deadAnimationComplete(arg1, arg2);
+		base.Handle_deadAnimationComplete(animator, clip);
 		Destroy(gameObject);
 	}
 

@@ -202,8 +202,8 @@ public class GameControl : MonoBehaviour
             }
         }
 
-        int count    = 0;
-        int count2   = 0;
+        int potionIndex = 0;
+        int slotIndex   = 0;
         // Nine slots per bag. For example, bag 2 skips the first 9 potions and shows potions
         // 9..17.
         int startIdx = (currentBag - 1) * 9; 
@@ -212,16 +212,16 @@ public class GameControl : MonoBehaviour
             // Only Potion items are counted and drawn. Other inventory items take no slot here.
             if (item is Potion)
             {
-                if (count >= startIdx)
+                if (potionIndex >= startIdx)
                 {
-                    items[count2].SetSprite(item.name);
-                    items[count2].gameObject.SetActive(true);
-                    count2++;
+                    items[slotIndex].SetSprite(item.name);
+                    items[slotIndex].gameObject.SetActive(true);
+                    slotIndex++;
                 }
-                count++;
+                potionIndex++;
 
                 // Stops once the nine visible slots are filled.
-                if (count2 == 9)
+                if (slotIndex == 9)
                 { break; }
             }
         }
@@ -544,11 +544,11 @@ public class GameControl : MonoBehaviour
                             // Scales the finger delta by the frame and fixed time steps, so the
                             // cards follow the finger while it moves. On release,
                             // SlideCardToTargetPos snaps them back to their slots.
-                            float X = Time.deltaTime * Time.fixedDeltaTime * 30;
+                            float dragScale = Time.deltaTime * Time.fixedDeltaTime * 30;
                             Vector2 touchDeltaPosition = touch.deltaPosition;
-                            cardSprites[0].transform.position = cardSprites[0].transform.position + new Vector3(touchDeltaPosition.x * X, 0, 0);
-                            cardSprites[1].transform.position = cardSprites[1].transform.position + new Vector3(touchDeltaPosition.x * X, 0, 0);
-                            cardSprites[2].transform.position = cardSprites[2].transform.position + new Vector3(touchDeltaPosition.x * X, 0, 0);
+                            cardSprites[0].transform.position = cardSprites[0].transform.position + new Vector3(touchDeltaPosition.x * dragScale, 0, 0);
+                            cardSprites[1].transform.position = cardSprites[1].transform.position + new Vector3(touchDeltaPosition.x * dragScale, 0, 0);
+                            cardSprites[2].transform.position = cardSprites[2].transform.position + new Vector3(touchDeltaPosition.x * dragScale, 0, 0);
                         }
                     }
                     else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)

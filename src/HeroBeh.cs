@@ -123,11 +123,11 @@ public class HeroBeh : Base_CharacterBeh {
             // The spring zone is world x from -10 to -6, inclusive at both ends.
             if (gameObject.transform.position.x >= -10 && gameObject.transform.position.x <= -6)
             {
-                isSpring(true);
+                UpdateSpring(true);
             }
             else
             {
-                isSpring(false);
+                UpdateSpring(false);
             }
 			lastTime = Time.time;
 		}
@@ -317,7 +317,7 @@ public class HeroBeh : Base_CharacterBeh {
 		}
 	}
 
-	void isSpring(bool inSpring) {
+	void UpdateSpring(bool inSpring) {
 		if (inSpring == true) {
 			if (particlelRegen == null) {
 				particlelRegen = Instantiate(Resources.Load("ParticleFX/RegenParticle")) as GameObject;
@@ -520,17 +520,17 @@ public class HeroBeh : Base_CharacterBeh {
 	private void SetupHeroesIconUI() {
 		HeroesManager heroesMgr = HeroesManager.Get_Instance;
 		if (HeroesManager.Get_Instance.list_heroBeh[0] == this) {
-			Transform heromng_child_T = heroesMgr.hero_0_icon_group.transform.Find("Icon");
-			heroesIconSprite = heromng_child_T.GetComponent<tk2dSprite>();
+			Transform icon_T = heroesMgr.hero_0_icon_group.transform.Find("Icon");
+			heroesIconSprite = icon_T.GetComponent<tk2dSprite>();
 			heroesIconSprite.SetSprite(HeroesManager.Get_Instance.heroesIconsName_Array[0]);
 			heroesIconSprite.gameObject.name = HeroesManager.Get_Instance.heroesIconsName_Array[0];
 
 			heroHPFrameGroupT = heroesMgr.hero_0_icon_group.transform.Find("HP_FRAME");
-			Transform mana_text_T = heroHPFrameGroupT.transform.Find("Text_HP");
-			guiHpTextmesh = mana_text_T.GetComponent<tk2dTextMesh>();
+			Transform hp_text_T = heroHPFrameGroupT.transform.Find("Text_HP");
+			guiHpTextmesh = hp_text_T.GetComponent<tk2dTextMesh>();
 
-			Transform hp_group_T = heroHPFrameGroupT.transform.Find("HP_BAR");
-			hpbarSprite = hp_group_T.GetComponent<tk2dSprite>();
+			Transform hp_bar_T = heroHPFrameGroupT.transform.Find("HP_BAR");
+			hpbarSprite = hp_bar_T.GetComponent<tk2dSprite>();
 			hpbarSprite.color = Color.green;
 			heroHPFrameGroupT.gameObject.SetActive(false);
 
@@ -545,17 +545,17 @@ public class HeroBeh : Base_CharacterBeh {
 
 		}
 		else if (HeroesManager.Get_Instance.list_heroBeh[1] == this) {
-			Transform heromng_child_T = heroesMgr.hero_1_icon_group.transform.Find("Icon");
-			heroesIconSprite = heromng_child_T.GetComponent<tk2dSprite>();
+			Transform icon_T = heroesMgr.hero_1_icon_group.transform.Find("Icon");
+			heroesIconSprite = icon_T.GetComponent<tk2dSprite>();
 			heroesIconSprite.SetSprite(HeroesManager.Get_Instance.heroesIconsName_Array[1]);
 			heroesIconSprite.gameObject.name = HeroesManager.Get_Instance.heroesIconsName_Array[1];
 
 			heroHPFrameGroupT = heroesMgr.hero_1_icon_group.transform.Find("HP_FRAME");
-			Transform mana_text_T = heroHPFrameGroupT.transform.Find("Text_HP");
-			guiHpTextmesh = mana_text_T.GetComponent<tk2dTextMesh>();
+			Transform hp_text_T = heroHPFrameGroupT.transform.Find("Text_HP");
+			guiHpTextmesh = hp_text_T.GetComponent<tk2dTextMesh>();
 
-			Transform hp_group_T = heroHPFrameGroupT.transform.Find("HP_BAR");
-			hpbarSprite = hp_group_T.GetComponent<tk2dSprite>();
+			Transform hp_bar_T = heroHPFrameGroupT.transform.Find("HP_BAR");
+			hpbarSprite = hp_bar_T.GetComponent<tk2dSprite>();
 			hpbarSprite.color = Color.green;
 			heroHPFrameGroupT.gameObject.SetActive(false);
 
@@ -568,17 +568,17 @@ public class HeroBeh : Base_CharacterBeh {
 			cooldown_Obj.SetActive(false);
 		}
 		else if (HeroesManager.Get_Instance.list_heroBeh[2] == this) {
-			Transform heromng_child_T = heroesMgr.hero_2_icon_group.transform.Find("Icon");
-			heroesIconSprite = heromng_child_T.GetComponent<tk2dSprite>();
+			Transform icon_T = heroesMgr.hero_2_icon_group.transform.Find("Icon");
+			heroesIconSprite = icon_T.GetComponent<tk2dSprite>();
 			heroesIconSprite.SetSprite(HeroesManager.Get_Instance.heroesIconsName_Array[2]);
 			heroesIconSprite.gameObject.name = HeroesManager.Get_Instance.heroesIconsName_Array[2];
 
 			heroHPFrameGroupT = heroesMgr.hero_2_icon_group.transform.Find("HP_FRAME");
-			Transform mana_text_T = heroHPFrameGroupT.transform.Find("Text_HP");
-			guiHpTextmesh = mana_text_T.GetComponent<tk2dTextMesh>();
+			Transform hp_text_T = heroHPFrameGroupT.transform.Find("Text_HP");
+			guiHpTextmesh = hp_text_T.GetComponent<tk2dTextMesh>();
 
-			Transform hp_group_T = heroHPFrameGroupT.transform.Find("HP_BAR");
-			hpbarSprite = hp_group_T.GetComponent<tk2dSprite>();
+			Transform hp_bar_T = heroHPFrameGroupT.transform.Find("HP_BAR");
+			hpbarSprite = hp_bar_T.GetComponent<tk2dSprite>();
 			hpbarSprite.color = Color.green;
 			heroHPFrameGroupT.gameObject.SetActive(false);
 

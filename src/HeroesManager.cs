@@ -130,11 +130,11 @@ public class HeroesManager : MonoBehaviour {
 	/// </summary>
 	private void CreateCharacter(){
 		for (int i=0; i<3; i++) {
-			GameObject gb = Instantiate (heroObjsPrefab_Array [i])as GameObject;
-			gb.transform.position = spawnPoints [i];
-			gb.name = createHeroList[i];
-			gb.tag = "Hero";
-			HeroBeh innerBeh = gb.GetComponent<HeroBeh> ();
+			GameObject heroObj = Instantiate (heroObjsPrefab_Array [i])as GameObject;
+			heroObj.transform.position = spawnPoints [i];
+			heroObj.name = createHeroList[i];
+			heroObj.tag = "Hero";
+			HeroBeh innerBeh = heroObj.GetComponent<HeroBeh> ();
 			innerBeh.heroSkillEffect.ability=herosConfig.dict_heroAbility[createHeroList[i]];
 			innerBeh.SetupStatus (herosConfig.dict_heroStat[createHeroList[i]]);
 			list_heroBeh.Add (innerBeh);

@@ -59,7 +59,7 @@ public class InventoryControl{
 	
 	public InventoryItem FindItem(string itemName)
 	{
-		InventoryItem tmp = InventoryItems.Find(
+		InventoryItem foundItem = InventoryItems.Find(
             delegate(InventoryItem item)
             {
                 if (item.name == itemName)
@@ -69,25 +69,25 @@ public class InventoryControl{
                 return false;
             }
         );
-        if (tmp != null)
+        if (foundItem != null)
         {
-            if(tmp is Weapon)
+            if(foundItem is Weapon)
             {
-                Weapon tempItem = new Weapon((Weapon)tmp);
+                Weapon tempItem = new Weapon((Weapon)foundItem);
                 return tempItem;
             }
-            else if (tmp is Armor)
+            else if (foundItem is Armor)
             {
-                Armor tempItem = new Armor((Armor)tmp);
+                Armor tempItem = new Armor((Armor)foundItem);
                 return tempItem;
             }
-            else if (tmp is Potion)
+            else if (foundItem is Potion)
             {
-                Potion tempItem = new Potion((Potion)tmp);
+                Potion tempItem = new Potion((Potion)foundItem);
                 return tempItem;
             }
         }
 
-        return tmp;
+        return foundItem;
 	}
 }

@@ -145,8 +145,6 @@ using JsonFx.Json;
 		System.EventHandler closeSkillWindow_button_click_event;
 		System.EventHandler skill1_button_click_event;
 		
-		static TweenDelegate.TweenCallback hj;
-		
 		/// <summary>
 		/// Clearing the static reference lets InitSingleton find the new instance after this object
 		/// is destroyed.
@@ -813,8 +811,8 @@ using JsonFx.Json;
 		/// <summary>
 		/// The button is greyed and disabled through _isEnable rather than hidden.
 		/// </summary>
-		void SetActiveLevelUpButton(bool _bool){
-			if(_bool){
+		void SetActiveLevelUpButton(bool _enable){
+			if(_enable){
 				levelUpButton.sprite.color = Color.white;
 				levelUpButton._isEnable = true;
 			}
@@ -883,7 +881,7 @@ using JsonFx.Json;
 			if(_active){
 				// The window, header, icon and button handlers are set up only after the profile
 				// panel has slid up.
-				TweenDelegate.TweenCallback hj = ()=>{
+				TweenDelegate.TweenCallback showLevelUpWindow = ()=>{
 					
 					levelUpWindow.SetActive(true);	// active as completed
 					
@@ -904,7 +902,7 @@ using JsonFx.Json;
 				HOTween.To(profileGroupT, 0.5f, new TweenParms()
 					.Prop("localPosition", new PlugVector3Y(25f, EaseType.EaseInBack))
 					
-					.OnComplete(hj));
+					.OnComplete(showLevelUpWindow));
 				
 				// This runs before the tween ends, so currentRequireExp and the levels are set by
 				// the time the callback checks the upgrade button.

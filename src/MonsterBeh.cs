@@ -26,7 +26,7 @@ public class MonsterBeh : Base_CharacterBeh
 	public int monsterCategory;
 
 	// add soul object
-	private GameObject soul_tempObject;
+	private GameObject soul_prefab;
 	// add coin object
 	private GameObject coin_prefabs;
 
@@ -41,7 +41,7 @@ public class MonsterBeh : Base_CharacterBeh
 		// here.
 		worldTree.worldTreeBroken_event += base.Handle_worldTreeBroken_event;
 		
-		soul_tempObject =
+		soul_prefab =
 			Resources.Load("ParticleFX/VioletSoul", typeof(GameObject)) as GameObject;
 		coin_prefabs = Resources.Load("Stages/Coin", typeof(GameObject)) as GameObject;
 
@@ -213,7 +213,7 @@ public class MonsterBeh : Base_CharacterBeh
 			stat.hp = 0;
 			
 			// add soul
-			GameObject soulObj = Instantiate(soul_tempObject) as GameObject;
+			GameObject soulObj = Instantiate(soul_prefab) as GameObject;
 			soulObj.AddComponent<ReleaseSoul>();
 			soulObj.GetComponent<ReleaseSoul>().setPositionSoul(transform.position, soulObj);
 			// A unit past x = 14 is taken out by zeroing its hp. It pays a fixed 5 souls rather
@@ -474,7 +474,7 @@ public class MonsterBeh : Base_CharacterBeh
 	}
 	
 	// attack listener delegate
-	private void AttackAnimComplete_delegate(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2) {
+	private void AttackAnimComplete_delegate(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip) {
 		//--- remove listener ---
 		animationManager.animatedSprite.AnimationCompleted -= AttackAnimComplete_delegate;
 		
@@ -553,7 +553,7 @@ public class MonsterBeh : Base_CharacterBeh
 			WaveController.GetInstance.monsterBehList.Remove (this);
 			
 			// add soul
-			GameObject soulObj = Instantiate(soul_tempObject) as GameObject;
+			GameObject soulObj = Instantiate(soul_prefab) as GameObject;
 			soulObj.AddComponent<ReleaseSoul>();
 			soulObj.GetComponent<ReleaseSoul>().setPositionSoul(transform.position, soulObj);
 			GUIManager.GetInstance.AddSoul(stat.dropSoul);
@@ -573,9 +573,9 @@ public class MonsterBeh : Base_CharacterBeh
 	
 	
 	// ----- attack event complate -----
-	protected override void Handle_deadAnimationComplete (tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
+	protected override void Handle_deadAnimationComplete (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
 	{
-		base.Handle_deadAnimationComplete (arg1, arg2);
+		base.Handle_deadAnimationComplete (animator, clip);
 		
 		// remove wall or trap
 		if (stat.unitType == Status.UnitType.trap || stat.unitType == Status.UnitType.wall) {

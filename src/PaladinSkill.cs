@@ -51,7 +51,7 @@ public class PaladinSkill : HeroSkillManager
 		// Targets are gathered only when the stun animation completes, so enemies that move into
 		// range before then are hit. The handler also destroys the effect and clears
 		// spriteAnimator.
-		spriteAnimator.AnimationCompleted += delegate (tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2) {
+		spriteAnimator.AnimationCompleted += delegate (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip) {
 			
 			// SendDamage
 			Destroy(stunEffect);

@@ -55,7 +55,7 @@ public class SaberSkill : HeroSkillManager
 		slashEffect.transform.localPosition = new Vector3(0, 2, -0.5f);
 		
 		spriteAnimator = slashEffect.GetComponent<tk2dSpriteAnimator>();
-		spriteAnimator.AnimationCompleted += delegate (tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2) {
+		spriteAnimator.AnimationCompleted += delegate (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip) {
 			
 			Destroy(slashEffect);
 			spriteAnimator = null;

@@ -122,11 +122,11 @@ public class SelectHeroesStage : Mz_BaseScene {
 	/// <summary>
 	/// Adds each hero not in the given list, in the order of AllHeroNames_List.
 	/// </summary>
-	private void AssignUnSelectHeroesDict (ref List<string> _selectedHeroDict)
+	private void AssignUnSelectHeroesList (ref List<string> _selectedHeroes)
 	{
 		unSelectedHeroes_list.Clear ();
 		for (int i=0; i<HeroesManager.AllHeroNames_List.Count; i++) {
-			if (!_selectedHeroDict.Contains (HeroesManager.AllHeroNames_List[i])){
+			if (!_selectedHeroes.Contains (HeroesManager.AllHeroNames_List[i])){
 				unSelectedHeroes_list.Add (HeroesManager.AllHeroNames_List[i]);
 			}
 		}
@@ -136,7 +136,7 @@ public class SelectHeroesStage : Mz_BaseScene {
 	{
 		// The unselected list is built first so that both lists are saved in the same SaveTeamData
 		// call.
-		AssignUnSelectHeroesDict (ref selectedHeroes_list);
+		AssignUnSelectHeroesList (ref selectedHeroes_list);
 
 		string _unSelect_heroes_string = JsonWriter.Serialize (unSelectedHeroes_list);
 		SaveManager.GetInstance.teamData.unSelectHeroes = _unSelect_heroes_string;
@@ -249,11 +249,11 @@ public class SelectHeroesStage : Mz_BaseScene {
 			// The drag speed scales with both frame times; at 60 fps with a 0.02 fixed step the
 			// factor is about 0.00167, so a 30 pixel finger move shifts each card by about 0.05
 			// units.
-			float _time = 5f * Time.deltaTime * Time.fixedDeltaTime;
-			Vector2 distance = touch.deltaPosition;
+			float dragScale = 5f * Time.deltaTime * Time.fixedDeltaTime;
+			Vector2 touchDelta = touch.deltaPosition;
 			for (int i=0; i<AMOUNT_OF_CARDS; i++) {
 				// Subtracting the negated x moves the cards in the same direction as the finger.
-				cards_transform [i].localPosition -= new Vector3 (-distance.x * _time, 0, 0);
+				cards_transform [i].localPosition -= new Vector3 (-touchDelta.x * dragScale, 0, 0);
 			}
 		}
 	}

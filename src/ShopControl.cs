@@ -120,11 +120,11 @@ public class ShopControl : MonoBehaviour {
 		npcChar = npc.GetComponent(typeof(Character)) as Character;
 		npcChar.CreatePlayer(CharClass);
 		
-		string[] itemName = new string[]{"Herb_S", "Herb_M", "Herb_L", "Herb_XL", "Health_S", "Health_M", "Resurrection_S", "Soul_S", "Soul_M"};
+		string[] itemNames = new string[]{"Herb_S", "Herb_M", "Herb_L", "Herb_XL", "Health_S", "Health_M", "Resurrection_S", "Soul_S", "Soul_M"};
 		
-		foreach (string tt in itemName)
+		foreach (string itemName in itemNames)
 		{
-            npcChar.AddItem(inventoryControl.FindItem(tt), true);
+            npcChar.AddItem(inventoryControl.FindItem(itemName), true);
 		}
 	}
 	
@@ -196,23 +196,23 @@ public class ShopControl : MonoBehaviour {
             }
         }
 
-        int counter = 0;
-        int counter2 = 0;
-        int bag = (currentBag - 1) * 9;
+        int potionIndex = 0;
+        int slotIndex = 0;
+        int startIdx = (currentBag - 1) * 9;
         foreach (InventoryItem inv in currentChar.inventory)
         {
             if (inv is Potion)
             {
-                if (counter >= bag)
+                if (potionIndex >= startIdx)
                 {
-                    items[counter2].SetSprite(inv.name);
-                    items[counter2].gameObject.SetActive(true);
-                    counter2++;                    
+                    items[slotIndex].SetSprite(inv.name);
+                    items[slotIndex].gameObject.SetActive(true);
+                    slotIndex++;                    
                 }
 
-                counter++;
+                potionIndex++;
 
-                if (counter2 == 9)
+                if (slotIndex == 9)
                 {
                     break;
                 }
@@ -362,8 +362,8 @@ public class ShopControl : MonoBehaviour {
 
     private void S_Slot_buttonclick_event(object sender, System.EventArgs e)
     {
-        Mz_GuiButtonBeh tmp = (Mz_GuiButtonBeh)sender;
-        Draw_NpcDescription(int.Parse(tmp.name));
+        Mz_GuiButtonBeh button = (Mz_GuiButtonBeh)sender;
+        Draw_NpcDescription(int.Parse(button.name));
     }
 	
 	private void I_Slot1_buttonclick_event(object sender, System.EventArgs e)
@@ -427,19 +427,19 @@ public class ShopControl : MonoBehaviour {
         npcSelectedItem = slot;
 
         int index = slot - 1;
-        int p = 0;
-        string s = string.Empty;
+        int itemPrice = 0;
+        string itemFullName = string.Empty;
         if (index < npcChar.inventory.Count)
         {
-            p = npcChar.inventory[index].price;
+            itemPrice = npcChar.inventory[index].price;
 			s_slot_button[index].sprite.SetSprite("Slot_icon");
-			s = npcChar.inventory[index].fullName;
-			item_preview.SetSprite(s);
+			itemFullName = npcChar.inventory[index].fullName;
+			item_preview.SetSprite(itemFullName);
 			var inv = npcChar.inventory[index];
             AddMessage(inv.fullName + " : \r\n" + inv.description);
         }
 
-        price_textmesh.text = "Price : " + p.ToString();
+        price_textmesh.text = "Price : " + itemPrice.ToString();
         price_textmesh.Commit();
         buysell_textmesh.text = "Buy";
         buysell_textmesh.Commit();
@@ -457,22 +457,22 @@ public class ShopControl : MonoBehaviour {
 			s_slot_button[i].sprite.SetSprite("Hero_icon");
 		}              
 
-        int p = 0;
-		string s = string.Empty;
+        int itemPrice = 0;
+		string itemFullName = string.Empty;
 		int index = slot + ((currentBag - 1) * 9);
 		List<InventoryItem> potions = currentChar.inventory.FindAll(item => item is Potion);
         if (index < potions.Count)
         {
             currentSelectedItem = slot;
-            p = potions[index].price;
+            itemPrice = potions[index].price;
 			i_slot_button[slot].sprite.SetSprite("Slot_icon");
-			s = potions[index].fullName;
-			item_preview.SetSprite(s);
+			itemFullName = potions[index].fullName;
+			item_preview.SetSprite(itemFullName);
 			var inv = potions[index];
 			AddMessage(inv.fullName + " : \r\n" + inv.description);
         }
 
-        price_textmesh.text = "Price : " + (p / 2).ToString();
+        price_textmesh.text = "Price : " + (itemPrice / 2).ToString();
         price_textmesh.Commit();
         buysell_textmesh.text = "Sell";
         buysell_textmesh.Commit();

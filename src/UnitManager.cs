@@ -52,10 +52,10 @@ public class UnitManager : MonoBehaviour
     {
         if (Instance == null)
         {
-            GameObject g = GameObject.FindGameObjectWithTag("GameController");
+            GameObject controller = GameObject.FindGameObjectWithTag("GameController");
             // Needs an object tagged GameController in the scene; FindGameObjectWithTag returns
             // null if there is none.
-            Instance = g.GetComponent<UnitManager>();
+            Instance = controller.GetComponent<UnitManager>();
         }
        
     }
@@ -93,11 +93,11 @@ public class UnitManager : MonoBehaviour
 
     public IEnumerator CreateTrapOnWalkableArea(string _name, Vector3 _position, TileArea area)
     {
-        GameObject tempUnit = Instantiate(Resources.Load("Prototypes/Units/" + _name)) as GameObject;
-        tempUnit.gameObject.tag = "Unit";
-        tempUnit.gameObject.name = _name;
-        tempUnit.transform.position = new Vector3(_position.x, _position.y, _position.z);
-        MonsterBeh unitBeh = tempUnit.GetComponent<MonsterBeh>();
+        GameObject trapObj = Instantiate(Resources.Load("Prototypes/Units/" + _name)) as GameObject;
+        trapObj.gameObject.tag = "Unit";
+        trapObj.gameObject.name = _name;
+        trapObj.transform.position = new Vector3(_position.x, _position.y, _position.z);
+        MonsterBeh unitBeh = trapObj.GetComponent<MonsterBeh>();
         unitBeh.tileArea = area;
             unitBeh.stat = new Status().ConfigNewUnitStat(ShareUnitConfig.unitsConfig_Dict[_name]);
             StartCoroutine(unitBeh.Init());

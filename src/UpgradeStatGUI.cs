@@ -239,15 +239,15 @@ public class UpgradeStatGUI : MonoBehaviour {
 							// Scales the finger delta into world units. At 60 fps with a 0.02
 							// fixed step, 0.0167 * 0.02 * 30 = 0.01, so a 50-pixel drag moves the
 							// cards 0.5 units.
-							float delayTime = Time.deltaTime * Time.fixedDeltaTime * 30;
+							float dragScale = Time.deltaTime * Time.fixedDeltaTime * 30;
 
 
 							Vector2 touchDeltaPos = touch.deltaPosition;
 							
 							
-							cardSprites[0].transform.position += new Vector3(touchDeltaPos.x * delayTime, 0, 0);
-							cardSprites[1].transform.position += new Vector3(touchDeltaPos.x * delayTime, 0, 0);
-							cardSprites[2].transform.position += new Vector3(touchDeltaPos.x * delayTime, 0, 0);
+							cardSprites[0].transform.position += new Vector3(touchDeltaPos.x * dragScale, 0, 0);
+							cardSprites[1].transform.position += new Vector3(touchDeltaPos.x * dragScale, 0, 0);
+							cardSprites[2].transform.position += new Vector3(touchDeltaPos.x * dragScale, 0, 0);
 							
 						}
 					}
