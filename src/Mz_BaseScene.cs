@@ -9,8 +9,8 @@ public class Mz_BaseScene : MonoBehaviour
 {
 	public enum ScenesInstance { MainMenu, WorldMap, SelectHero, SelectHelper, BattleStage };
 
-	public static bool ToggleMusicAudio { get { return PlayerPrefs.GetInt("ToggleMusicAudio", 1) == 1; } }
-	public static bool ToggleEffectAudio { get { return PlayerPrefs.GetInt("ToggleEffectAudio", 1) == 1; } }
+	public static bool ToggleMusicAudio { get { return PlayerPrefs.GetInt("ToggleMusicAudio", GUIOptionsManager.AUDIO_ON_ID) == GUIOptionsManager.AUDIO_ON_ID; } }
+	public static bool ToggleEffectAudio { get { return PlayerPrefs.GetInt("ToggleEffectAudio", GUIOptionsManager.AUDIO_ON_ID) == GUIOptionsManager.AUDIO_ON_ID; } }
 
 	public event Action escapeCommandEvent;
 
@@ -43,7 +43,7 @@ public class Mz_BaseScene : MonoBehaviour
 
 	public void SetToggleMusicAudio()
 	{
-		PlayerPrefs.SetInt("ToggleMusicAudio", ToggleMusicAudio ? 0 : 1);
+		PlayerPrefs.SetInt("ToggleMusicAudio", ToggleMusicAudio ? GUIOptionsManager.AUDIO_OFF_ID : GUIOptionsManager.AUDIO_ON_ID);
 		PlayerPrefs.Save();
 		if (audioBackground_Obj != null)
 			audioBackground_Obj.audio.mute = !ToggleMusicAudio;
@@ -51,7 +51,7 @@ public class Mz_BaseScene : MonoBehaviour
 
 	public void SetToggleEffectsAudio()
 	{
-		PlayerPrefs.SetInt("ToggleEffectAudio", ToggleEffectAudio ? 0 : 1);
+		PlayerPrefs.SetInt("ToggleEffectAudio", ToggleEffectAudio ? GUIOptionsManager.AUDIO_OFF_ID : GUIOptionsManager.AUDIO_ON_ID);
 		PlayerPrefs.Save();
 	}
 

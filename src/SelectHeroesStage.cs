@@ -15,7 +15,7 @@ public class SelectHeroesStage : Mz_BaseScene {
 
 	public GameObject selectedCardBox_object;
 	public Transform[] cards_transform;
-	public Transform[] originalCardTransforms = new Transform[5];
+	public Transform[] originalCardTransforms = new Transform[AMOUNT_OF_CARDS];
 	private Dictionary<string, CardBeh> _cardBeh_dict = new Dictionary<string, CardBeh>();
 	private Dictionary<string, tk2dTextMesh> _levelTextmesh_dict = new Dictionary<string, tk2dTextMesh>();
 

@@ -85,7 +85,7 @@ public class WaveController : MonoBehaviour
 
 		int columns = Mathf.Min(5, 1 + index + level / 2);
 		int patterns = Mathf.Min(PathManager.PATH_MONSTERS_DICT.Count, 3 + level);
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < OrthographicTilemapEngine.ROWS; i++)
 			for (int j = 0; j < columns; j++)
 				currentWaveBeh.StartCoroutine(currentWaveBeh.CreateMonster(1 + (i + j + index) % patterns, i, j));
 		if (_isBossEveryWave || (wave == lastWave && level > 0))
