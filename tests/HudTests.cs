@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The battle HUD (issue 9): cards, units and traps, shovel, pause, upgrade and inventory windows.</summary>
+/// <summary>The battle HUD: cards, units and traps, shovel, pause, upgrade and inventory windows.</summary>
 public class HudTests
 {
 	static void Battle(int level = 0, string helpers = "[\"Swordman\",\"Bowman\",\"PunjiTraps\",\"Mud\"]", int gold = 0)

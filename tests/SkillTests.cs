@@ -8,7 +8,7 @@ using Xunit;
 using static Base_CharacterBeh;
 using Object = UnityEngine.Object;
 
-/// <summary>Issue 10: the heroes' skills through the Skill_0 / Skill_1 buttons, and the bosses' casts.</summary>
+/// <summary>The heroes' skills through the Skill_0 / Skill_1 buttons, and the bosses' casts.</summary>
 public class SkillTests : IDisposable
 {
 	public void Dispose() { Assert.Equal(0, EngineHost.ErrorCount); }
