@@ -425,9 +425,9 @@ public class HeroBeh : Base_CharacterBeh {
 					heroSkillEffect.spawnPoint = gameEffect_transform.localPosition;
 					heroSkillEffect.CreateEffect(ref target);
 					heroSkillEffect.effect_Instance.name = stat.attackEffectName;
-					heroSkillEffect.instance.Release(ref target);
+					heroSkillEffect.bulletBeh.Release(ref target);
 
-					heroSkillEffect.instance.ShotTargetComplete_event += Handle_ShotTargetComplete_event;
+					heroSkillEffect.bulletBeh.ShotTargetComplete_event += Handle_ShotTargetComplete_event;
 				}
 			}
 			else {
@@ -448,7 +448,7 @@ public class HeroBeh : Base_CharacterBeh {
 	/// whoever is targeted now.
 	/// </summary>
 	protected void Handle_ShotTargetComplete_event(object sender, EventArgs e) {
-		heroSkillEffect.instance.ShotTargetComplete_event -= Handle_ShotTargetComplete_event;
+		heroSkillEffect.bulletBeh.ShotTargetComplete_event -= Handle_ShotTargetComplete_event;
 		if (targetEnemy != null) {
 			targetEnemy.SendMessage("ReceiveDamage", stat.attack, SendMessageOptions.DontRequireReceiver);
 		}

@@ -17,7 +17,7 @@ public class HeroSkillManager:MonoBehaviour,ISkillEffectManager {
 	public GameObject effect_Instance;
 	public string effectName;
 	public Vector3 spawnPoint;
-	public BulletBeh instance{get;set;}
+	public BulletBeh bulletBeh{get;set;}
 
 	private AudioSource audioSource;
 	public AudioClip effect_clip;
@@ -100,7 +100,7 @@ public class HeroSkillManager:MonoBehaviour,ISkillEffectManager {
 		effect_Instance.transform.parent=transform;
 		effect_Instance.transform.localRotation=Quaternion.Euler(enemy.transform.eulerAngles);
 		effect_Instance.transform.localPosition=spawnPoint;
-		instance=effect_Instance.GetComponent<BulletBeh>();
+		bulletBeh=effect_Instance.GetComponent<BulletBeh>();
 		
 		if(Mz_BaseScene.ToggleMusicAudio){
 			audioSource.PlayOneShot(effect_clip);

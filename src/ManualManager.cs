@@ -333,10 +333,10 @@ using JsonFx.Json;
 		/// </summary>
 		IEnumerator LoadUnlockedCardFormLocalSave(){
 			unlockUnitCards_list.Clear();
-			string[] str_array = JsonReader.Deserialize<string[]>(SaveManager.GetInstance.teamData.unlockedHelperCard_List);
+			string[] savedCards = JsonReader.Deserialize<string[]>(SaveManager.GetInstance.teamData.unlockedHelperCard_List);
 			Debug.Log("unlockedHelperCard_List: " + SaveManager.GetInstance.teamData.unlockedHelperCard_List);
-			if(str_array != null){
-				foreach(string card in str_array){
+			if(savedCards != null){
+				foreach(string card in savedCards){
 					unlockUnitCards_list.Add(card);
 				}
 			}

@@ -193,10 +193,10 @@ public class SelectHelperStage : Mz_BaseScene {
 	{
 		Base_SelectedCardBox.GetInstance.Init ();
 		
-		string[] decode = JsonFx.Json.JsonReader.Deserialize< string[] >( SaveManager.GetInstance.teamData.selectedHelperList );
+		string[] savedHelpers = JsonFx.Json.JsonReader.Deserialize< string[] >( SaveManager.GetInstance.teamData.selectedHelperList );
 		
-		if(decode!=null && decode.Length!=0){
-			foreach (string _name in decode) {
+		if(savedHelpers!=null && savedHelpers.Length!=0){
+			foreach (string _name in savedHelpers) {
 				bool _isSuccess = Base_SelectedCardBox.GetInstance.AddCard(_name);
 				if(_isSuccess){
 					// A card that was accepted into the saved team is greyed out in the list so it
@@ -541,10 +541,10 @@ public class SelectHelperStage : Mz_BaseScene {
 	
 	void ManagePurchasedInfo ()
 	{   
-		string[] _decode = JsonReader.Deserialize<string[]>( SaveManager.GetInstance.purchasedInfo.purchasedCardSlots );
-		if (_decode != null && _decode.Length != 0) {
+		string[] savedSlots = JsonReader.Deserialize<string[]>( SaveManager.GetInstance.purchasedInfo.purchasedCardSlots );
+		if (savedSlots != null && savedSlots.Length != 0) {
 			
-			list_purchasedSlot = new List<string>( _decode );
+			list_purchasedSlot = new List<string>( savedSlots );
 			
 			// Saved slot keys must match the keys in dict_ofPurchaseSlotButton, otherwise the
 			// lookup throws. A purchased slot's button is hidden.
